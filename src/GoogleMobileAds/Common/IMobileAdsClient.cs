@@ -1,0 +1,10 @@
+/*
+ * Starts the mobile ads SDK for the given app ID.
+ */
+namespace GoogleMobileAds.Common
+{
+    public interface IMobileAdsClient
+    {
+        void Initialize(string appId);      
+    }
+}
