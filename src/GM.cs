@@ -820,6 +820,7 @@ public class GM : MonoBehaviour
 	{
 		EndlessMode,
 		TimeMode,
+		StoryMode,
 	}
 
 	

@@ -150,15 +150,15 @@ public class NitroHandler : MonoBehaviour {
 		if(AchievementsHolder.instance.isAchievementsAreActive && Social.localUser.authenticated){
 			
 			if(!AchievementsHolder.instance._UseNitro10Times){
-				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder.instance.UseNitro10Times, 1);
+				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder._UseNitro10Times_id, 1);
 			}
 			
 			else if(!AchievementsHolder.instance._UseNitro50Times){
-				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder.instance.UseNitro50Times, 1);
+				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder._UseNitro50Times_id, 1);
 			}
 			
 			if(!AchievementsHolder.instance._Use100Powerups){			
-				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder.instance.Use100Powerups, 1);
+				AchievementsHolder.instance.UnlockIncrementalAchievements(AchievementsHolder._Use100Powerups_id, 1);
 			}
 		}
 

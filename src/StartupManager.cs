@@ -1,5 +1,5 @@
 /*
- * Polls every frame until LocalizationManager has loaded its text, then loads MenuScreen, so menus
+ * Polls every frame until LocalizationManager has loaded its text, then loads mainMenu, so menus
  * never read translations early.
  */
 using System.Collections;
@@ -16,7 +16,7 @@ public class StartupManager : MonoBehaviour
             yield return null;
         }
 
-        SceneManager.LoadScene("MenuScreen");
+        SceneManager.LoadScene("mainMenu");
     }
 
 }

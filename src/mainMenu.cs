@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using UnityEngine.UI;
-using NewAdmob;
+using static NewAdmob;
 using Firebase.Analytics;
 
 public class mainMenu : MonoBehaviour {

@@ -1,6 +1,6 @@
 using System.Collections;
 using Firebase.Analytics;
-using NewAdmob;
+using static NewAdmob;
 using UnityEngine;
 using UnityEngine.UI;
 

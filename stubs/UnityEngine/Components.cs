@@ -1,0 +1,239 @@
+/*
+ * Stand-in for the engine's built-in components and assets: audio (records what plays), Animator
+ * (records the played state and bools, no motion), Renderer, Material, textures (PNG through the
+ * StbImageWriteSharp and StbImageSharp packages), Camera, and the physics pieces (BoxCollider,
+ * Rigidbody) whose axis-aligned boxes are tested in pairs each FixedUpdate.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>A sound asset; art and sound are blank placeholders here.</summary>
+    public class AudioClip : Object
+    {
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    public static class AudioListener
+    {
+        public static bool pause;
+        public static float volume = 1f;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public bool isPlaying { get; private set; }
+        /// <summary>Every clip this source started, in order.</summary>
+        public readonly List<string> Played = new List<string>();
+
+        public void Play() { isPlaying = clip != null; Played.Add(clip?.name); }
+        public void Stop() => isPlaying = false;
+        public void Pause() => isPlaying = false;
+        public void PlayOneShot(AudioClip c) => Played.Add(c?.name);
+        public void PlayOneShot(AudioClip c, float volumeScale) => Played.Add(c?.name);
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position) => Engine.Write("Sound " + (c?.name ?? "null"));
+    }
+
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
+    public class Animator : Behaviour
+    {
+        public AnimatorUpdateMode updateMode;
+        public float speed = 1f;
+        public string State { get; private set; } = "";
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public void Play(string stateName) => State = stateName;
+        public void Play(string stateName, int layer) => State = stateName;
+        public void Play(string stateName, int layer, float normalizedTime) => State = stateName;
+        public void SetBool(string n, bool v) => bools[n] = v;
+        public bool GetBool(string n) => bools.TryGetValue(n, out var v) && v;
+        public void SetFloat(string n, float v) => floats[n] = v;
+        public float GetFloat(string n) => floats.TryGetValue(n, out var v) ? v : 0f;
+        public void SetTrigger(string n) => State = n;
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; protected set; }
+        public virtual int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        byte[] pixels;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            pixels = new byte[width * height * 4];
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            using var ms = new MemoryStream();
+            new StbImageWriteSharp.ImageWriter().WritePng(pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
+            return ms.ToArray();
+        }
+
+        public bool LoadImage(byte[] data)
+        {
+            try
+            {
+                var img = StbImageSharp.ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+                width = img.Width; height = img.Height; pixels = img.Data;
+                return true;
+            }
+            catch (Exception) { return false; }
+        }
+    }
+
+    public class Sprite : Object
+    {
+        public Sprite(string name) { this.name = name; }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+        public Vector2 mainTextureOffset;
+        public Material(string name) { this.name = name; }
+        public void SetTextureOffset(string propertyName, Vector2 offset) => mainTextureOffset = offset;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material = new Material("Default-Material");
+        public Material sharedMaterial { get => material; set => material = value; }
+        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
+    }
+    public class MeshRenderer : Renderer { }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public static Camera main =>
+            GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+    public class Rigidbody : Component
+    {
+        public bool useGravity = true;
+        public bool isKinematic;
+        public RigidbodyConstraints constraints;
+        public Vector3 velocity;
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+    }
+
+    public static class Physics
+    {
+        static (Vector3 min, Vector3 max) Box(BoxCollider b)
+        {
+            Vector3 c = b.transform.TransformPoint(b.center);
+            Vector3 s = Vector3.Scale(b.transform.lossyScale, b.size) * 0.5f;
+            s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
+            return (c - s, c + s);
+        }
+
+        static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
+            a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y && a.min.z <= b.max.z && a.max.z >= b.min.z;
+
+        internal static void Step(HashSet<(Collider, Collider)> contacts)
+        {
+            var boxes = Engine.LiveObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b.enabled && !b.destroyed)
+                .Select(b => (col: b, box: Box(b), body: b.attachedRigidbody)).ToList();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    var a = boxes[i]; var b = boxes[j];
+                    if (a.body == null && b.body == null) continue;
+                    if (a.body != null && a.body == b.body) continue;
+                    if (Overlap(a.box, b.box)) now.Add((a.col, b.col));
+                }
+            foreach (var pair in now.Where(p => !contacts.Contains(p)).ToList()) Send(pair, "Enter");
+            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())
+                if (pair.Item1 && pair.Item2) Send(pair, "Exit");
+            contacts.Clear();
+            foreach (var p in now) contacts.Add(p);
+        }
+
+        static void Send((Collider a, Collider b) pair, string phase)
+        {
+            bool trigger = pair.a.isTrigger || pair.b.isTrigger;
+            Deliver(pair.a, pair.b, trigger, phase);
+            Deliver(pair.b, pair.a, trigger, phase);
+        }
+
+        static void Deliver(Collider self, Collider other, bool trigger, string phase)
+        {
+            if (!self || !self.gameObject.activeInHierarchy) return;
+            object arg = trigger ? other : (object)new Collision { collider = other };
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+            var targets = new List<GameObject> { self.gameObject };
+            var body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
+            foreach (var go in targets)
+                foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+                    if (mb.enabled && mb.awoken && !mb.destroyed) Engine.Call(mb, message, new[] { arg }, true);
+        }
+    }
+
+    public class GUITexture : Behaviour
+    {
+        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        public Texture texture;
+        public Rect pixelInset;
+    }
+
+    public class GUIText : Behaviour
+    {
+        public string text = "";
+        public Color color = Color.white;
+        public int fontSize;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+    }
+}
