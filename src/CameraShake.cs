@@ -1,6 +1,7 @@
 /*
- * Shakes the camera's local position by a random offset of the given amount for the given time,
- * then puts it back where it was when the shake began. Close calls and finished laps call it.
+ * Shakes the camera by a random offset of the given amount for the given time, then puts it back.
+ * The offset is laid over the camera's position after it has followed the bike in the frame, and
+ * taken off again when the shake ends.
  */
 using UnityEngine;
 
@@ -8,28 +9,23 @@ public class CameraShake : MonoBehaviour
 {
     float shakeDuration;
     float shakeAmount;
-    Vector3 originalPos;
+    Vector3 offset;
 
     public void ShakeCamera(float duration, float amount)
     {
-        if (shakeDuration <= 0f)
-        {
-            originalPos = transform.localPosition;
-        }
         shakeDuration = duration;
         shakeAmount = amount;
     }
 
-    void Update()
+    void LateUpdate()
     {
-        if (shakeDuration > 0f)
+        if (shakeDuration <= 0f)
         {
-            transform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
-            shakeDuration -= Time.deltaTime;
-            if (shakeDuration <= 0f)
-            {
-                transform.localPosition = originalPos;
-            }
+            return;
         }
+        Vector3 originalPos = transform.localPosition - offset;
+        shakeDuration -= Time.deltaTime;
+        offset = shakeDuration > 0f ? Random.insideUnitSphere * shakeAmount : Vector3.zero;
+        transform.localPosition = originalPos + offset;
     }
 }

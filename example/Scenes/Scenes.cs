@@ -13,7 +13,7 @@ namespace Example
             if (Engine.SceneNames.Count > 0) return;
             Engine.RegisterScene("mainMenu", MainMenu.Build);
             Engine.RegisterScene("playerSelect", () => { });
-            Engine.RegisterScene("gamePlay", () => { });
+            Engine.RegisterScene("gamePlay", GamePlay.Build);
             Engine.RegisterScene("gameOver", () => { });
             Engine.RegisterScene("startup", Startup.Build);
             Engine.RegisterScene("credits", () => { });

@@ -2,7 +2,8 @@
  * Stand-in for the engine's built-in components and assets: audio (records what plays), Animator
  * (records the played state and bools, no motion), Renderer, Material, textures (PNG through the
  * StbImageWriteSharp and StbImageSharp packages), Camera, and the physics pieces (BoxCollider,
- * Rigidbody) whose axis-aligned boxes are tested in pairs each FixedUpdate.
+ * Rigidbody) whose axis-aligned boxes are tested in pairs each FixedUpdate; as in the engine, the
+ * contact messages reach disabled scripts too.
  */
 using System;
 using System.Collections.Generic;
@@ -212,7 +213,7 @@ namespace UnityEngine
             if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
             foreach (var go in targets)
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                    if (mb.enabled && mb.awoken && !mb.destroyed) Engine.Call(mb, message, new[] { arg }, true);
+                    if (mb.awoken && !mb.destroyed) Engine.Call(mb, message, new[] { arg }, true);
         }
     }
 
