@@ -12,7 +12,7 @@ namespace Example
         {
             if (Engine.SceneNames.Count > 0) return;
             Engine.RegisterScene("mainMenu", MainMenu.Build);
-            Engine.RegisterScene("playerSelect", () => { });
+            Engine.RegisterScene("playerSelect", PlayerSelect.Build);
             Engine.RegisterScene("gamePlay", () => { });
             Engine.RegisterScene("gameOver", () => { });
             Engine.RegisterScene("startup", Startup.Build);
