@@ -20,7 +20,7 @@ public class DestroyObjects : MonoBehaviour
     {
         if (Application.loadedLevel == 0)
         {
-            if (transform.position.z > destroyPosition.position.z)
+            if (transform.position.z < destroyPosition.position.z)
             {
                 Destroy(gameObject);
             }

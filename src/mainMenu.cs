@@ -95,6 +95,7 @@ public class mainMenu : MonoBehaviour {
 
 
         SaveTitleImageInPersistantPath();
+        DailyBonusPopUp();
     }
 
     void SaveTitleImageInPersistantPath()

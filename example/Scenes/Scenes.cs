@@ -16,7 +16,7 @@ namespace Example
             Engine.RegisterScene("gamePlay", () => { });
             Engine.RegisterScene("gameOver", () => { });
             Engine.RegisterScene("startup", Startup.Build);
-            Engine.RegisterScene("credits", () => { });
+            Engine.RegisterScene("credits", Credits.Build);
         }
 
         /// <summary>A fresh start of the game: clean engine, the save folder, and the startup scene.</summary>
