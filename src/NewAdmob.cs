@@ -258,6 +258,7 @@ public class NewAdmob : MonoBehaviour
     {
         // An interstitial can be shown only once, so it stops counting as ready once it opens.
         InterstitialCached = false;
+        InterstitialAuto = false;
     }
 
     public void HandleInterstitialClosed(object sender, EventArgs args)

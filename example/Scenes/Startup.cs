@@ -34,6 +34,7 @@ namespace Example
 
             Example.Build.Object<InAppStatus>("InAppStatus");
             Example.Build.Object<NewAdmob>("AdmobPlugins");
+            Example.Build.Object<Test>("Test").animatonCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
             Music();
         }
 

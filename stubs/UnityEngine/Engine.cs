@@ -135,6 +135,7 @@ namespace UnityEngine
             pendingScene = -1; ActiveSceneIndex = -1; QuitRequested = false;
             Time.ResetClock(); Input.Clear(); GUI.Clear(); AudioListener.pause = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Application.platform = RuntimePlatform.Android;
             ResetHooks?.Invoke();
         }
 

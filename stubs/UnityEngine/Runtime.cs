@@ -72,7 +72,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        /// <summary>Set by the host; Android (the game's build target) by default.</summary>
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         /// <summary>Set by the host; reachable by default.</summary>
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         static string dataPath = Path.Combine(Path.GetTempPath(), "bike-racing-save");
