@@ -14,7 +14,7 @@ namespace Example
             Engine.RegisterScene("mainMenu", MainMenu.Build);
             Engine.RegisterScene("playerSelect", () => { });
             Engine.RegisterScene("gamePlay", () => { });
-            Engine.RegisterScene("gameOver", () => { });
+            Engine.RegisterScene("gameOver", GameOver.Build);
             Engine.RegisterScene("startup", Startup.Build);
             Engine.RegisterScene("credits", () => { });
         }
