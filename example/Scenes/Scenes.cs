@@ -12,11 +12,11 @@ namespace Example
         {
             if (Engine.SceneNames.Count > 0) return;
             Engine.RegisterScene("mainMenu", MainMenu.Build);
-            Engine.RegisterScene("playerSelect", () => { });
+            Engine.RegisterScene("playerSelect", PlayerSelect.Build);
             Engine.RegisterScene("gamePlay", GamePlay.Build);
-            Engine.RegisterScene("gameOver", () => { });
+            Engine.RegisterScene("gameOver", GameOver.Build);
             Engine.RegisterScene("startup", Startup.Build);
-            Engine.RegisterScene("credits", () => { });
+            Engine.RegisterScene("credits", Credits.Build);
         }
 
         /// <summary>A fresh start of the game: clean engine, the save folder, and the startup scene.</summary>
