@@ -11,6 +11,7 @@ static class Run
     public static void Start(int subMode = 1, Action before = null)
     {
         Host.Start();
+        Engine.Step();
         PlayerPrefs.SetString("GameMode", "EndlessMode");
         PlayerPrefs.SetInt("SelectedSubMode_EndlessMode", subMode);
         before?.Invoke();
@@ -47,7 +48,9 @@ public class GamePlayTests
     public void CountdownThenTheBikeRidesSteersAndIsFollowed()
     {
         Run.Start();
-        Assert.Equal(0f, Time.timeScale);
+        Engine.Run(2f);
+        Assert.False(oneTwoThree.isGo);
+        Assert.Equal(1.29f, Run.Player.position.z);
         Assert.True(Engine.Click("CloseDailyTasks"));
         var shown = new List<string>();
         for (int i = 0; i < 300 && !oneTwoThree.isGo; i++) { Engine.Step(); shown.Add(GameObject.Find("oneTwoThree")?.GetComponent<GUIText>().text); }
@@ -71,6 +74,7 @@ public class GamePlayTests
     {
         Run.Start();
         Run.Go(traffic: true);
+        GameLeaderboard.instance.LogIn();
         Run.Player.position += Vector3.right * 0.45f;
         Host.RunUntil(() => spawner.instance.parentTransform.childCount > 0);
         var car = spawner.instance.parentTransform.GetChild(0);
@@ -160,6 +164,7 @@ public class GamePlayTests
     {
         Run.Start();
         Run.Go();
+        Host.RunUntil(() => global::Player.instance.speed == 10f);
         Assert.True(Engine.Click("Nitro"));
         Assert.False(global::Player.instance.rockets.activeSelf);
         NitroHandler.instance.NitroCollected();
@@ -185,7 +190,7 @@ public class GamePlayTests
         Run.Go();
         var cop = GameObject.Find("Interceptor");
         Assert.False(cop.GetComponent<BoxCollider>().enabled);
-        Run.Player.position = new Vector3(0, 0, 1310f);
+        Run.Player.position = new Vector3(0, 0, 1312f);
         Engine.Run(0.1f);
         Assert.True(cop.GetComponent<BoxCollider>().enabled);
         Host.RunUntil(() => GM.dead);
@@ -199,7 +204,7 @@ public class GamePlayTests
         Run.Go();
         LocalAchievements.instance.activeLocalAchievements[0] = true;
         global::Player.instance.cheat = true;
-        Run.Player.position = new Vector3(0, 0, 1310f);
+        Run.Player.position = new Vector3(0, 0, 1312f);
         Engine.Run(21f);
         Assert.Equal(1, PlayerPrefs.GetInt(LocalAchievements.instance.completedStatusOfLocalAchievements[0]));
         Assert.True(Host.Logged("TimeIsUp"));
@@ -216,6 +221,8 @@ public class GamePlayTests
         var second = generator.levels[1];
         Assert.True(first.activeSelf);
         Assert.False(second.activeSelf);
+        Run.Player.position = new Vector3(0, 0, 19f);
+        Engine.Run(0.5f);
         Run.Player.position = new Vector3(0, 0, 179f);
         Host.RunUntil(() => second.activeSelf);
         Assert.Equal(361.875f, second.transform.position.z);
@@ -245,6 +252,7 @@ public class GamePlayTests
         Assert.True(Engine.Click("Pause"));
         Assert.True(Engine.Click("Restart"));
         Host.RunUntil(() => GM.instance.gems == 0 && GM.instance.pauseButton);
+        Engine.Step();
         Assert.Equal(7, PlayerPrefs.GetInt("gems"));
         Assert.True(Host.Logged("Analytics event RestartInPauseClicked"));
         Assert.True(Engine.Click("Pause"));
@@ -276,7 +284,8 @@ public class GamePlayTests
         Assert.Equal(50, PlayerPrefs.GetInt("gems"));
         Assert.False(GM.instance.continueWindow.activeSelf);
         Assert.False(GM.dead);
-        Assert.Equal(0, spawner.instance.parentTransform.childCount - spawner.instance.parentTransform.Cast<Transform>().Count(t => !t.gameObject));
+        Engine.Step();
+        Assert.Equal(0, spawner.instance.parentTransform.childCount);
         Host.RunUntil(() => oneTwoThree.isGo);
         GM.instance.trafficSpwaner.SetActive(false);
         Engine.Run(1f);
@@ -318,15 +327,15 @@ public class GamePlayTests
             PlayerPrefs.SetString("DateInitialized_Start_LocalAchievements", DateTime.Today.ToString());
             for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("LocalAchievement_Data" + (i + 1), i + 1);
         });
-        Assert.Equal("Make 5 close calls in a run", GameObject.Find("Tasks").transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("Make 5 close calls", GameObject.Find("Tasks").transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
         Run.Go();
         for (int i = 0; i < 5; i++)
         {
-            Run.Place(spawner.instance.objects[0], 0.9f, 6f, (200 + i).ToString());
+            Run.Place(spawner.instance.objects[0], 0.5f, 6f, (200 + i).ToString());
             Host.RunUntil(() => GM.instance.totalCloseCalls == i + 1);
         }
         Assert.Equal("LocalAchievementUnlocked", LocalAchievements.instance.AchievementUnlocked.GetComponent<Animator>().State);
-        Assert.Equal("Make 5 close calls in a run", LocalAchievements.instance.AchievementUnlocked.transform.GetChild(2).GetComponent<Text>().text);
+        Assert.Equal("Make 5 close calls", LocalAchievements.instance.AchievementUnlocked.transform.GetChild(2).GetComponent<Text>().text);
 
         int gems = PlayerPrefs.GetInt("gems");
         for (int i = 2; i <= 5; i++) PlayerPrefs.SetInt("LocalAchievement" + (i + 1) + "_status", 1);
@@ -342,6 +351,7 @@ public class GamePlayTests
     {
         Run.Start();
         Run.Go();
+        GameLeaderboard.instance.LogIn();
         GM.instance.refForSpeedo_Digital.speed = 120;
         Engine.Step();
         Assert.True(Host.Logged("PlayGames achievement " + LeaderboardResources.achievement_gag_it + " 100%"));

@@ -19,14 +19,13 @@ static class Host
         Engine.Output = null;
         Example.Scenes.Start(save, seed);
         RunUntil(() => Engine.ActiveSceneName == "mainMenu");
-        Engine.Step();
         return save;
     }
 
     public static void RunUntil(Func<bool> done, float seconds = 10f)
     {
         for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done(), "timed out; errors: " + string.Join("\n", Engine.Errors) + "\nlast log lines:\n" + string.Join("\n", Engine.Log.TakeLast(15)));
+        Assert.True(done(), "timed out; errors: " + string.Join("\n", Engine.Errors) + "\nlast log lines:\n" + string.Join("\n", Engine.Log.TakeLast(40)));
     }
 
     public static bool Logged(string line) => Engine.Log.Any(l => l.Contains(line));

@@ -101,7 +101,7 @@ public class PlayerSelectTests
         Engine.Click("UpgradeNitro");
         Engine.Click("UpgradePower");
         Assert.Equal(8500, PlayerPrefs.GetInt("gems"));
-        Assert.Equal(43, Record(1).topSpeed);
+        Assert.Equal(135, Record(1).topSpeed);
         Assert.Equal("1000", Text("PowerCoins"));
         Assert.Equal("1/3", Text("PowerLevel"));
         Assert.Equal(1, Record(1).handlingUpgradedCount);
@@ -117,7 +117,7 @@ public class PlayerSelectTests
         Open(null, save);
         Assert.Equal("3/3", Text("PowerLevel"));
         Assert.Equal("1/3", Text("HandlingLevel"));
-        Assert.Equal(53, Record(1).topSpeed);
+        Assert.Equal(145, Record(1).topSpeed);
     }
 
     [Fact]

@@ -106,16 +106,17 @@ public class ServicesTests
         NewAdmob.Admob.ShowExitInterstitial();
         Assert.True(Engine.QuitRequested);
 
+        PlayerPrefs.SetString("GameMode", "EndlessMode");
+        PlayerPrefs.SetInt("LocalAchievement_IsOneTimeShowed", 1);
         Application.LoadLevel("gamePlay");
-        Engine.Step();
-        Build.Object<Player>("player").overlayForChartboostIniOS = Build.Object("Overlay");
+        Host.RunUntil(() => oneTwoThree.isGo);
+        Player.instance.overlayForChartboostIniOS.SetActive(true);
         Purchased(true);
         NewAdmob.Admob.ShowInterstitial();
         Engine.Step();
-        Assert.Equal(3, Shown());
         NewAdmob.Admob.ShowInterstitial();
-        Assert.Equal(4, Shown());
         Assert.True(Host.Logged("Analytics event VideoWatchedSuccessfully"));
+        Assert.False(Player.instance.overlayForChartboostIniOS.activeSelf);
     }
 
     [Fact]

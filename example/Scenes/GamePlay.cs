@@ -13,14 +13,6 @@ namespace Example
 {
     public static class GamePlay
     {
-        public static readonly string[] DailyTaskNames =
-        {
-            "Escape the cop car", "Make 5 close calls in a run", "Collect any 2 power-ups", "Ride 2 km 5 times",
-            "Reach 100 km/h", "Overtake 50 vehicles", "Empty the nitro twice", "Play endless mode 5 times",
-            "Play time mode 5 times", "Crash 10 times in time mode", "Finish a time mode race",
-            "Ride 5 minutes in endless mode", "Use any 2 power-ups"
-        };
-
         public static void Build()
         {
             Startup.Music();
@@ -343,7 +335,7 @@ namespace Example
         static void DailyTasks(GameObject canvas)
         {
             var tasks = Object<LocalAchievements>("LocalAchievements");
-            tasks.localAchievementsData = (string[])DailyTaskNames.Clone();
+            tasks.localAchievementsData = (string[])MainMenu.Tasks.Clone();
             var popup = Object("DailyTasksPopup", canvas, false);
             tasks.localAchievementsTasks = Object("Tasks", popup);
             for (int i = 0; i < 5; i++)
