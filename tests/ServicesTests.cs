@@ -110,10 +110,10 @@ public class ServicesTests
         PlayerPrefs.SetInt("LocalAchievement_IsOneTimeShowed", 1);
         Application.LoadLevel("gamePlay");
         Host.RunUntil(() => oneTwoThree.isGo);
+        NewAdmob.Admob.InterstitialStart("ca-app-pub-0000000000000000/0000000000");
+        Engine.Step();
         Player.instance.overlayForChartboostIniOS.SetActive(true);
         Purchased(true);
-        NewAdmob.Admob.ShowInterstitial();
-        Engine.Step();
         NewAdmob.Admob.ShowInterstitial();
         Assert.True(Host.Logged("Analytics event VideoWatchedSuccessfully"));
         Assert.False(Player.instance.overlayForChartboostIniOS.activeSelf);
