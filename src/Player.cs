@@ -158,13 +158,16 @@ public class Player : MonoBehaviour
         float fadeTime = LocalizationManager.instance.GetComponent<Fading>().BeginFade(1);
         yield return new WaitForSeconds(fadeTime);
         transform.position = new Vector3(0, transform.position.y, transform.position.z);
-        BackOnTheRoad();
-        GM.instance.refForRoadCurves.enabled = true;
         LocalizationManager.instance.GetComponent<Fading>().BeginFade(-1);
         timeModeManager.IsPlayerRejuventaing = false;
         if (timeModeManager.IsTimeUp)
         {
             timeModeManager.PlayerRejuvenatedEnableContinue();
+        }
+        else
+        {
+            GM.instance.refForRoadCurves.enabled = true;
+            BackOnTheRoad();
         }
     }
 

@@ -108,7 +108,8 @@ namespace Example
 
             // The countdown, started by the daily tasks check.
             var countDown = Object("oneTwoThree", canvas, false);
-            countDown.AddComponent<oneTwoThree>().guiT = countDown.AddComponent<GUIText>();
+            var counter = countDown.AddComponent<oneTwoThree>();
+            counter.guiT = countDown.AddComponent<GUIText>();
             player.countDown = countDown;
 
             player.overlayForChartboostIniOS = Object("Overlay", canvas, false);
@@ -117,7 +118,7 @@ namespace Example
             Text("HelpText", help.helpObject, "", "helptext");
 
             ContinueWindow(gm, canvas);
-            TimeModeUI(gm, timeMode, canvas);
+            TimeModeUI(gm, timeMode, timeLevels, canvas, counter);
             PowerUps(gm, canvas, playerObject.transform, levels);
             Spawners(gm, canvas, playerObject.transform, timeMode);
             Tracks(levels, timeLevels, timeMode);
@@ -148,12 +149,60 @@ namespace Example
             Button("ContinueForVideo", background, timer.ContinueForVideo);
         }
 
-        static void TimeModeUI(GM gm, TimeModeManager timeMode, GameObject canvas)
+        /// <summary>The time-mode UI: timer, lap rows, lap-finished window, minimap, point system, combo.</summary>
+        static void TimeModeUI(GM gm, TimeModeManager timeMode, levelGeneratorTimerMode timeLevels, GameObject canvas, oneTwoThree countDown)
         {
+            timeMode.defaultTime = 80f;
+            timeMode.AdditionalTimeAfterLap = 30f;
+            timeMode.bonusTime = 1f;
+            timeMode.continueTime = 10f;
+            timeMode.carsChangeReductionAmount = 1;
+            timeMode.carsLaneChangeBaseValue = 2;
+            timeMode.carsLanelineChangeBaseValue = 4;
+            timeMode.tickSound = Clip("tick");
+            timeMode.timeUP = Clip("timeUp");
+
             gm.timeUI = Object("TimeUI", canvas, false);
-            gm.finishWindow = Object("LapFinishedWindow", canvas, false);
+            timeMode.timerText = Text("TimerTitle", gm.timeUI, "", "timeleft");
+            timeMode.seconds = Text("Seconds", gm.timeUI);
+            timeMode.seconds.gameObject.AddComponent<Animator>().enabled = false;
+            timeMode.milliSeconds = Text("MilliSeconds", gm.timeUI);
+            timeMode.milliSeconds.gameObject.AddComponent<Animator>().enabled = false;
+            timeMode.AddtionalTimeAnimator = Object<Animator>("AdditionalTime", gm.timeUI);
+            timeMode.AddtionalTimeAnimator.gameObject.AddComponent<Text>();
+            timeMode.comboGameObject_Value = Object("Combo", gm.timeUI, false);
+            foreach (var part in new[] { "ComboTitle", "ComboValue", "ComboIcon", "ComboName" }) Text(part, timeMode.comboGameObject_Value);
+            timeMode.comboGameObject_Animation = Object("ComboTime", gm.timeUI);
+            timeMode.comboGameObject_Animation.AddComponent<Text>();
+            timeMode.comboGameObject_Animation.AddComponent<Animator>();
+
+            timeMode.miniMap = Object("MiniMap", gm.timeUI, false);
+            timeMode.flagOfMiniMap = Object("Flag", timeMode.miniMap, false);
+            timeMode.flagOfMiniMap_UnDone = Image("FlagUnDone", timeMode.miniMap, false).gameObject;
+            timeLevels.filler = Image("MiniMapFiller", timeMode.miniMap);
+            timeLevels.bikeMinimap = Object("BikeMarker", timeMode.miniMap).AddComponent<RectTransform>();
+            timeLevels.bikeMinimap.localPosition = new Vector3(-12.6f, -150f, 0);
+            timeLevels.copCarStatus = true;
+
+            gm.finishWindow = timeMode.LapFinishedWindow = Object("LapFinishedWindow", canvas, false);
+            Text("LapFinishedTitle", gm.finishWindow, "", "racefinished");
+            timeMode.lapsTimeText = new Text[4];
+            for (int i = 0; i < 4; i++)
+            {
+                var row = Object("Lap" + (i + 1), gm.finishWindow, false);
+                Text("LapName", row, "Lap " + (i + 1));
+                timeMode.lapsTimeText[i] = Text("LapTime", Object("LapTimeBox", row));
+            }
+            timeMode.totalCoins = Text("TotalCoins", gm.finishWindow);
+            timeMode.additinalCoins = Object("AdditionalCoins", gm.finishWindow, false);
+            Text("AdditionalCoinsText", timeMode.additinalCoins, "+200 Coins");
+            timeMode.additinalCoins_TimeSaved = Object("TimeSavedCoins", gm.finishWindow, false);
+            timeMode.additinalCoins_TimeSaved.AddComponent<Text>();
+            Button("ContinueAfterRace", gm.finishWindow, timeMode.LoadNextLevelAfterTimeModeFinished);
+
             gm.timerModePointSystemWindow = Object("PointSystemWindow", canvas, false);
-            timeMode.LapFinishedWindow = gm.finishWindow;
+            Text("PointSystemText", gm.timerModePointSystemWindow, "", "pointsystem");
+            Button("PointSystemOk", gm.timerModePointSystemWindow, countDown.DisablePointSystemWindow);
         }
 
         static void PowerUps(GM gm, GameObject canvas, Transform player, levelGenerator levels)
@@ -296,7 +345,7 @@ namespace Example
                 Object("road", tracks[i]);
                 Trigger("deActiveTrigger", tracks[i], 20f);
                 Trigger("activeTrigger", tracks[i], 180f);
-                var finish = Trigger("Finish_Plane", tracks[i], 300f);
+                var finish = Trigger("Finish_Plane", tracks[i], 1f);
                 finish.SetActive(false);
             }
             levels.levels = tracks;

@@ -76,13 +76,15 @@ namespace UnityEngine
             nextFrame.Clear();
             foreach (var a in due) Guard(a);
 
-            foreach (var mb in Live())
-                if (!mb.started && mb.enabled)
-                {
-                    mb.started = true;
-                    var m = FindMethod(mb.GetType(), "Start");
-                    if (m != null) Guard(() => { var r = m.Invoke(mb, null); if (r is IEnumerator e) StartCoroutine(mb, e, "Start"); });
-                }
+            // Scripts enabled by another Start start in the same frame, before any Update.
+            for (var pending = Live(); pending.Count > 0; pending = Live().Where(mb => !mb.started && mb.enabled).ToList())
+                foreach (var mb in pending)
+                    if (!mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
+                    {
+                        mb.started = true;
+                        var m = FindMethod(mb.GetType(), "Start");
+                        if (m != null) Guard(() => { var r = m.Invoke(mb, null); if (r is IEnumerator e) StartCoroutine(mb, e, "Start"); });
+                    }
             if (Time.timeScale > 0f)
             {
                 Broadcast("FixedUpdate");
