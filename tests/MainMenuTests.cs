@@ -361,6 +361,19 @@ public class MainMenuTests
         Assert.Same(music, MySingleton.Instance);
         Assert.Single(Engine.LiveObjects(), g => g.GetComponent<MySingleton>() != null);
         Assert.True(music.GetComponent<AudioSource>().isPlaying);
+
+        PlayerPrefs.SetString("GameMode", "EndlessMode");
+        foreach (var (scene, clip) in new[] { ("playerSelect", "bikeSelectMusic"), ("gamePlay", "raceMusic"), ("gameOver", "menuMusic") })
+        {
+            Application.LoadLevel(scene);
+            Host.RunUntil(() => Engine.ActiveSceneName == scene);
+            Engine.Step();
+            Assert.Same(music, MySingleton.Instance);
+            Assert.Single(Engine.LiveObjects(), g => g.GetComponent<MySingleton>() != null);
+            Assert.Equal(clip, music.GetComponent<AudioSource>().clip.name);
+            Assert.True(music.GetComponent<AudioSource>().isPlaying);
+        }
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

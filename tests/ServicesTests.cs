@@ -172,6 +172,27 @@ public class ServicesTests
     }
 
     [Fact]
+    public void FullyUpgradingABikeIncrementsItsAchievementOnceAndSavesTheMark()
+    {
+        string save = Host.Start();
+        GameLeaderboard.instance.LogIn();
+        PlayerPrefs.SetInt("playerNum", 3);
+        PlayerPrefs.SetString("Bike3Bought", "True");
+        PlayerPrefs.SetInt("gems", 10000);
+        PlayerPrefs.SetInt("Bike3PowerUpgradedCount", 3);
+        PlayerPrefs.SetInt("Bike3HandlingUpgradedCount", 3);
+        PlayerPrefs.SetInt("Bike3NitroUpgradedCount", 2);
+        Application.LoadLevel("playerSelect");
+        Host.RunUntil(() => Engine.ActiveSceneName == "playerSelect");
+        Engine.Step();
+        Assert.False(Host.Logged("IncrementalAchievement_BikeUpgrade"));
+        Engine.Click("UpgradeNitro");
+        Assert.Equal(1, Count("IncrementalAchievement_BikeUpgrade"));
+        Assert.True(BikeDetailsManager.instance.loadedData.bikes[2].isAchievementUpdatedForTheBike);
+        Assert.Contains("\"isAchievementUpdatedForTheBike\":true", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "BikeDetails.json")));
+    }
+
+    [Fact]
     public void LeaderboardsTakeScoresOnceSignedIn()
     {
         StartSignedOut();
