@@ -82,7 +82,7 @@ public class GameOverTests
         Reach();
         Engine.Click("Store");
         Engine.Step();
-        Engine.Click("Buy2000");
+        Engine.Click("Buy2000Coins");
         Assert.True(Host.Logged("Billing purchase wrongwayracing.consumable.1.99 unpaid"));
         InAppPurchaser.purchaserInstance.ProcessPurchase(new PurchaseEventArgs(
             new Product(new ProductDefinition("wrongwayracing.consumable.1.99", ProductType.Consumable))));

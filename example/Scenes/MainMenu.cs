@@ -48,53 +48,16 @@ namespace Example
             mute.volumeButtons = new[] { Example.Build.Sprite("soundOff"), Example.Build.Sprite("soundOn") };
             sound.onClick.AddListener(mute.MuteButton);
 
-            var boards = Example.Build.Object<GameLeaderboard>("GameLeaderboard");
-            boards.beginnerBoard_Android = LeaderboardResources.leaderboard_beginner_timer_mode;
-            boards.NoviceBoard_Android = LeaderboardResources.leaderboard_novice_timer_mode;
-            boards.IntermediateBoard_Android = LeaderboardResources.leaderboard_intermediate_timer_mode;
-            boards.ExpertBoard_Android = LeaderboardResources.leaderboard_expert_timer_mode;
+            var boards = Startup.Leaderboards(Example.Build.Object("GameLeaderboard"));
             Example.Build.Button("Leaderboard", canvas, boards.ShowLeaderBoard);
             Example.Build.Button("Achievements", canvas, boards.ShowAchievements);
 
-            menu.storeWindow = Store(canvas, menu, coins);
+            menu.storeWindow = StoreWindow.Build(canvas, menu.BuyCoins, menu.RemoveAds, menu.RestoreAds, coins).gameObject;
             menu.dailyBonusWindow = DailyBonus(canvas, menu, coins, bonusButton);
             menu.dailyAchievementsWindow = DailyTasks(canvas, menu);
 
             Example.Build.Object<secretBox>("SecretBox").secretStyle = new GUIStyle();
             Traffic();
-        }
-
-        static GameObject Store(GameObject canvas, mainMenu menu, Text coins)
-        {
-            var window = Example.Build.Object("InAppPurchaseWindow", canvas, false);
-            var store = window.AddComponent<InAppPurchaseWindowManager>();
-            store.totalCoinText = coins;
-            store.requiredCoinsForPowerupsPurchase = 500;
-            store.getCoinsButton = Example.Build.Button("GetCoinsTab", window, () => store.ButtonClickForWindows(1)).gameObject;
-            store.removeAdsButton = Example.Build.Button("RemoveAdsTab", window, () => store.ButtonClickForWindows(2)).gameObject;
-            store.powerupsButton = Example.Build.Button("PowerupsTab", window, () => store.ButtonClickForWindows(3)).gameObject;
-            Example.Build.Button("CloseStore", window, store.CloseWindow);
-
-            store.getCoinsWindow = Example.Build.Object("GetCoinsWindow", window);
-            foreach (var (i, amount) in new[] { (1, 2000), (2, 6000), (3, 12500), (4, 30000), (5, 85000), (6, 200000) })
-                Example.Build.Button("Buy" + amount + "Coins", store.getCoinsWindow, () => menu.BuyCoins(i));
-
-            store.removeAdsWindow = Example.Build.Object("RemoveAdsWindow", window, false);
-            Example.Build.Button("RemoveAds", store.removeAdsWindow, menu.RemoveAds);
-            Example.Build.Button("Restore", store.removeAdsWindow, menu.RestoreAds);
-
-            store.powerupsWindow = Example.Build.Object("PowerupsWindow", window, false);
-            string[] powerUps = { "Nitro", "2XCoins", "Magnet", "Star", "Clock" };
-            store.powerUpsTextCount = new Text[5];
-            for (int i = 0; i < 5; i++)
-            {
-                int value = i + 1;
-                var item = Example.Build.Object(powerUps[i], store.powerupsWindow);
-                item.AddComponent<Animator>();
-                store.powerUpsTextCount[i] = Example.Build.Text(powerUps[i] + "Count", item, "0");
-                Example.Build.Button("Buy" + powerUps[i], item, () => store.LocalPurchaseOfPowerUps(value));
-            }
-            return window;
         }
 
         static GameObject DailyBonus(GameObject canvas, mainMenu menu, Text coins, GameObject bonusButton)

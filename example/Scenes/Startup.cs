@@ -26,16 +26,23 @@ namespace Example
             achievements.enabled = false;
             kept.AddComponent<AchievementsHolder_iOS>();
             kept.AddComponent<AuthenticationForLeaderboard>();
-            var boards = kept.AddComponent<GameLeaderboard>();
-            boards.beginnerBoard_Android = LeaderboardResources.leaderboard_beginner_timer_mode;
-            boards.NoviceBoard_Android = LeaderboardResources.leaderboard_novice_timer_mode;
-            boards.IntermediateBoard_Android = LeaderboardResources.leaderboard_intermediate_timer_mode;
-            boards.ExpertBoard_Android = LeaderboardResources.leaderboard_expert_timer_mode;
+            Leaderboards(kept);
 
             Example.Build.Object<InAppStatus>("InAppStatus");
             Example.Build.Object<NewAdmob>("AdmobPlugins");
             Example.Build.Object<Test>("Test").animatonCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
             Music();
+        }
+
+        /// <summary>A GameLeaderboard with the timed-mode board ids of LeaderboardResources.</summary>
+        public static GameLeaderboard Leaderboards(GameObject go)
+        {
+            var boards = go.AddComponent<GameLeaderboard>();
+            boards.beginnerBoard_Android = LeaderboardResources.leaderboard_beginner_timer_mode;
+            boards.NoviceBoard_Android = LeaderboardResources.leaderboard_novice_timer_mode;
+            boards.IntermediateBoard_Android = LeaderboardResources.leaderboard_intermediate_timer_mode;
+            boards.ExpertBoard_Android = LeaderboardResources.leaderboard_expert_timer_mode;
+            return boards;
         }
 
         /// <summary>The music player; each scene holds one, and the copy in a later scene destroys itself.</summary>
