@@ -21,7 +21,6 @@ public class Player : MonoBehaviour
     public AudioClip continuePopUp;
     public AudioClip buttonClicked;
     public AudioClip bikeIdleSound;
-    public AudioClip bikeRunningSound;
     public GameObject body;
     public GameObject rockets;
     public float NitroPermissibleLimit;

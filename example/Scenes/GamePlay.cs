@@ -49,7 +49,6 @@ namespace Example
             player.continuePopUp = Clip("continuePopUp");
             player.buttonClicked = Clip("buttonClicked");
             player.bikeIdleSound = Clip("bikeIdle");
-            player.bikeRunningSound = Clip("bikeRunning");
 
             var camera = Object("Main Camera");
             camera.tag = "MainCamera";

@@ -55,7 +55,6 @@ namespace Firebase.Analytics
 
         public static void LogEvent(string name) => Record("event " + name);
         public static void LogEvent(string name, string parameterName, string value) => LogEvent(name, new Parameter(parameterName, value));
-        public static void LogEvent(string name, string parameterName, long value) => LogEvent(name, new Parameter(parameterName, value));
         public static void LogEvent(string name, string parameterName, int value) => LogEvent(name, new Parameter(parameterName, value));
         public static void LogEvent(string name, string parameterName, double value) => LogEvent(name, new Parameter(parameterName, value));
         public static void LogEvent(string name, params Parameter[] parameters) =>

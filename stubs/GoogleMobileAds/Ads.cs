@@ -22,7 +22,6 @@ namespace GoogleMobileAds.Api
         public AdSize(int width, int height) { Width = width; Height = height; }
         public static readonly AdSize Banner = new AdSize(320, 50);
         public static readonly AdSize IABBanner = new AdSize(468, 60);
-        public static readonly AdSize SmartBanner = new AdSize(0, 0);
         public override string ToString() => Width + "x" + Height;
     }
 
@@ -41,9 +40,7 @@ namespace GoogleMobileAds.Api
         bool destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
@@ -66,7 +63,6 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public InterstitialAd(string adUnitId) { id = adUnitId; }
 

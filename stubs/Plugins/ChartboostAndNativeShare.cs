@@ -12,8 +12,6 @@ namespace ChartboostSDK
         readonly string name;
         CBLocation(string name) { this.name = name; }
         public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
-        public static readonly CBLocation GameOver = new CBLocation("Game Over");
-        public static readonly CBLocation Default = new CBLocation("Default");
         public override string ToString() => name;
     }
 

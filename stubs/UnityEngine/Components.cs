@@ -21,7 +21,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static bool pause;
-        public static float volume = 1f;
     }
 
     public class AudioSource : Behaviour
@@ -31,16 +30,13 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         /// <summary>Every clip this source started, in order.</summary>
         public readonly List<string> Played = new List<string>();
 
         public void Play() { isPlaying = clip != null; Played.Add(clip?.name); }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public void PlayOneShot(AudioClip c) => Played.Add(c?.name);
-        public void PlayOneShot(AudioClip c, float volumeScale) => Played.Add(c?.name);
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => Engine.Write("Sound " + (c?.name ?? "null"));
     }
 
@@ -52,16 +48,11 @@ namespace UnityEngine
         public float speed = 1f;
         public string State { get; private set; } = "";
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public void Play(string stateName) => State = stateName;
-        public void Play(string stateName, int layer) => State = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => State = stateName;
         public void SetBool(string n, bool v) => bools[n] = v;
         public bool GetBool(string n) => bools.TryGetValue(n, out var v) && v;
-        public void SetFloat(string n, float v) => floats[n] = v;
-        public float GetFloat(string n) => floats.TryGetValue(n, out var v) ? v : 0f;
-        public void SetTrigger(string n) => State = n;
+        public void SetFloat(string n, float v) { }
     }
 
     public class Texture : Object
@@ -111,21 +102,16 @@ namespace UnityEngine
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
         public Material(string name) { this.name = name; }
-        public void SetTextureOffset(string propertyName, Vector2 offset) => mainTextureOffset = offset;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material("Default-Material");
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
     }
-    public class MeshRenderer : Renderer { }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         public static Camera main =>
             GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
     }
@@ -149,17 +135,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
         public RigidbodyConstraints constraints;
-        public Vector3 velocity;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -227,14 +209,5 @@ namespace UnityEngine
     public class GUIText : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
-        public int fontSize;
-    }
-
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 }

@@ -18,11 +18,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal string methodName;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeAt = double.NegativeInfinity;
-        internal bool realtime;
-        internal Coroutine waitFor;
-        internal CustomYieldInstruction waitCustom;
         internal int yieldedFrame;
         internal bool done;
     }
@@ -174,7 +170,6 @@ namespace UnityEngine
                 if (!g.destroyed && g.transform.parent is null && !g.keptAcrossScenes) DestroyNow(g);
             destroys.RemoveAll(d => d.obj.destroyed);
             ActiveSceneIndex = index;
-            Time.SceneLoaded();
             building = true;
             try { scenes[index].build(); }
             finally { building = false; }
@@ -309,7 +304,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeFlag = src.activeFlag };
+            var g = new GameObject(src.name) { tag = src.tag, activeFlag = src.activeFlag };
             if (src.transform is RectTransform) g.AddComponent<RectTransform>();
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
@@ -471,7 +466,6 @@ namespace UnityEngine
         {
             var c = new Coroutine { owner = owner, routine = routine, methodName = name };
             if (routine == null) { c.done = true; return c; }
-            c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
             return c;
@@ -489,33 +483,23 @@ namespace UnityEngine
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; coroutines.Remove(c); continue; }
                 if (c.yieldedFrame == Time.frameCount) continue;
-                if (c.waitFor != null && !c.waitFor.done) continue;
-                if (c.waitCustom != null && c.waitCustom.keepWaiting) continue;
-                if ((c.realtime ? Time.realtimeSinceStartup : Time.timeAsDouble) + 1e-9 < c.resumeAt) continue;
+                if (Time.timeAsDouble + 1e-9 < c.resumeAt) continue;
                 Advance(c);
             }
         }
 
+        // Runs the routine to its next yield: WaitForSeconds waits in scaled time, anything else a frame.
         static void Advance(Coroutine c)
         {
-            c.waitFor = null; c.waitCustom = null; c.resumeAt = double.NegativeInfinity; c.realtime = false;
-            while (c.stack.Count > 0)
+            c.resumeAt = double.NegativeInfinity;
+            bool more = false;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Report(e); }
+            if (more)
             {
-                var top = c.stack.Peek();
-                bool more = false;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Report(e); c.stack.Clear(); break; }
-                if (!more) { c.stack.Pop(); continue; }
                 c.yieldedFrame = Time.frameCount;
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: c.resumeAt = Time.timeAsDouble + w.seconds; return;
-                    case WaitForSecondsRealtime w: c.resumeAt = Time.realtimeSinceStartup + w.seconds; c.realtime = true; return;
-                    case CustomYieldInstruction y: c.waitCustom = y; return;
-                    case Coroutine other: c.waitFor = other; return;
-                    case IEnumerator nested: c.stack.Push(nested); continue;
-                    default: return;
-                }
+                if (c.routine.Current is WaitForSeconds w) c.resumeAt = Time.timeAsDouble + w.seconds;
+                return;
             }
             c.done = true;
             coroutines.Remove(c);
@@ -527,15 +511,5 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
     }
 }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class GUIStyle { public int fontSize; public Color textColor; }
+    public class GUIStyle { }
     public class GUISkin : Object { }
 
     public static class GUI
@@ -32,7 +32,6 @@ namespace UnityEngine
         internal static void Clear() { click = 0; typed = null; LastPass = new List<string>(); color = Color.white; }
 
         public static bool Button(Rect r, string text) => Button(r, text, null);
-        public static bool Button(Rect r, Texture image) => Button(r, image?.name ?? "", null);
         public static bool Button(Rect r, string text, GUIStyle style)
         {
             counter++;
@@ -42,13 +41,9 @@ namespace UnityEngine
             return true;
         }
         public static void Label(Rect r, string text) { if (!string.IsNullOrWhiteSpace(text)) drawing.Add("label \"" + text.Trim() + "\""); }
-        public static void Label(Rect r, string text, GUIStyle style) => Label(r, text);
-        public static void Box(Rect r, string text) => Label(r, text);
         public static void Box(Rect r, string text, GUIStyle style) => Label(r, text);
-        public static void Box(Rect r, Texture image) { }
         public static void Box(Rect r, Texture image, GUIStyle style) { }
         public static void DrawTexture(Rect r, Texture image) { }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
         public static string TextField(Rect r, string text)
         {
             if (typed != null) { text = typed; typed = null; }
@@ -63,6 +58,4 @@ namespace UnityEngine
             return r;
         }
     }
-
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         readonly int id = nextId++;
 
         public virtual string name { get => objectName; set => objectName = value ?? ""; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static bool operator ==(Object a, Object b)
@@ -39,7 +38,6 @@ namespace UnityEngine
             if (obj is null || obj.destroyed) return;
             Engine.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -56,8 +54,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             (T)Engine.Clone(original, position, rotation, parent, true);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -67,7 +63,6 @@ namespace UnityEngine
         internal bool keptAcrossScenes;
         internal bool prefab;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -76,16 +71,11 @@ namespace UnityEngine
             components.Add(new Transform { gameObjectRef = this });
             Engine.Register(this);
         }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic;
 
         public void SetActive(bool value)
         {
@@ -96,7 +86,6 @@ namespace UnityEngine
             if (before != after) Engine.ActiveChanged(this, after);
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -120,12 +109,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
-        public Component GetComponent(string typeName) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => transform.Walk().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            transform.Walk().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -159,7 +143,6 @@ namespace UnityEngine
             return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
@@ -173,13 +156,6 @@ namespace UnityEngine
         public string tag { get => gameObjectRef.tag; set => gameObjectRef.tag = value; }
         public override string name { get => gameObjectRef?.name ?? ""; set { if (gameObjectRef != null) gameObjectRef.name = value; } }
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public Component GetComponent(Type t) => gameObjectRef.GetComponent(t);
-        public Component GetComponent(string typeName) => gameObjectRef.GetComponent(typeName);
-        public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObjectRef.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
-        public bool CompareTag(string t) => gameObjectRef.tag == t;
         public void SendMessage(string methodName) => gameObjectRef.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObjectRef.SendMessage(methodName, value);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectRef.SendMessage(methodName, value, options);
@@ -198,7 +174,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && gameObjectRef.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -206,17 +181,14 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            var routine = (IEnumerator)m.Invoke(this, null);
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
@@ -275,7 +247,6 @@ namespace UnityEngine
             set => localRotation = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale);
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
@@ -288,10 +259,8 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 t, Space space) => position += space == Space.Self ? rotation * t : t;
         public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
@@ -300,7 +269,6 @@ namespace UnityEngine
             if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
             else rotation = Quaternion.Euler(euler) * rotation;
         }
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -308,15 +276,11 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void RotateAround(Vector3 axis, float angle) => RotateAround(position, axis, angle);
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 target) { if (target != position) rotation = Quaternion.LookRotation(target - position); }
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
         public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(i, this); }
-        public void SetAsLastSibling() => SetSiblingIndex(parentRef == null ? 0 : parentRef.children.Count - 1);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public Transform Find(string n)
         {
@@ -329,7 +293,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) => Find(n);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal IEnumerable<Transform> Walk()
@@ -340,9 +303,5 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta;
-    }
+    public class RectTransform : Transform { }
 }

@@ -15,16 +15,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double clock, real, levelStart;
+        static double clock, real;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime => Engine.FrameStep * timeScale;
         public static float time => (float)clock;
         internal static double timeAsDouble => clock;
-        public static float unscaledTime => (float)real;
         public static float realtimeSinceStartup => (float)real;
-        public static float timeSinceLevelLoad => (float)(clock - levelStart);
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -35,8 +32,7 @@ namespace UnityEngine
             clock += deltaTime;
             real += unscaledDeltaTime;
         }
-        internal static void SceneLoaded() => levelStart = clock;
-        internal static void ResetClock() { clock = real = levelStart = 0; timeScale = 1f; frameCount = 0; deltaTime = unscaledDeltaTime = 0; }
+        internal static void ResetClock() { clock = real = 0; timeScale = 1f; frameCount = 0; deltaTime = unscaledDeltaTime = 0; }
     }
 
     public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, W, S, P, N }
@@ -64,7 +60,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => Math.Sign(GetAxis(name));
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -83,9 +78,7 @@ namespace UnityEngine
             get => dataPath;
             set { dataPath = value; Directory.CreateDirectory(value); PlayerPrefs.Load(); }
         }
-        public static bool isPlaying => true;
         public static int loadedLevel => Engine.ActiveSceneIndex;
-        public static string loadedLevelName => Engine.ActiveSceneName;
         public static void LoadLevel(int index) => Engine.RequestLoad(index);
         public static void LoadLevel(string name) => Engine.RequestLoad(Engine.SceneIndex(name));
         public static void OpenURL(string url) => Engine.Write("OpenURL " + url);
@@ -96,7 +89,7 @@ namespace UnityEngine
         }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
@@ -156,7 +149,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Write(Format(message));
-        public static void LogWarning(object message) => Engine.Write("Warning: " + Format(message));
         public static void LogError(object message) => Engine.Write("Error: " + Format(message));
         static string Format(object m) => m == null ? "Null" : m is Array ? m.GetType().FullName : m.ToString();
     }
@@ -204,11 +196,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action a) => listeners.Add(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var a in listeners.ToList()) a(); }
     }
 }
@@ -28,18 +27,12 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 
     public class Button : Behaviour
@@ -77,20 +70,16 @@ namespace UnityEngine.AI
     {
         public Vector3 destination;
         public float speed = 3.5f;
-        public bool isStopped;
 
         public bool SetDestination(Vector3 target) { destination = target; return true; }
 
         void Update()
         {
-            if (!isStopped) transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
         }
     }
 
-    public class NavMeshObstacle : Behaviour
-    {
-        public bool carving;
-    }
+    public class NavMeshObstacle : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems
