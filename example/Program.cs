@@ -108,6 +108,13 @@ namespace Example
                 var button = go.GetComponent<Button>();
                 if (button != null) Console.WriteLine("  button " + go.name + (button.interactable ? "" : " (not interactable)"));
             }
+            foreach (var go in Engine.LiveObjects().Where(g => g.activeInHierarchy))
+            {
+                var audio = go.GetComponent<AudioSource>();
+                if (audio != null && audio.isPlaying) Console.WriteLine("  audio " + go.name + ": " + audio.clip.name);
+                if ((go.transform.parent == null || go.transform.parent.parent == null) && go.transform.root.name != "Canvas")
+                    Console.WriteLine(FormattableString.Invariant($"  object {go.name} at ({go.transform.position.x:0.0}, {go.transform.position.y:0.0}, {go.transform.position.z:0.0})"));
+            }
             foreach (var g in GUI.LastPass) Console.WriteLine("  " + g);
             if (MNPopup.Shown != null) Console.WriteLine("  popup \"" + MNPopup.Shown.Title + "\": " + MNPopup.Shown.Message);
         }

@@ -88,6 +88,7 @@ public class GM : MonoBehaviour
 	void Awake ()
 	{
 		instance = this;
+		dead = false;
 		if (PlayerPrefs.GetString ("GameMode") == "EndlessMode") {
 
 			GM.instance.gameMode = GM.GameMode.EndlessMode;

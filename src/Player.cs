@@ -88,6 +88,7 @@ public class Player : MonoBehaviour
         {
             Debug.Log("Nitro");
             iTween.Stop(NitroHandler.instance.gameObject);
+            NitroHandler.instance.SendMessage("OnCompleteAnimation");
             isNitroOn = true;
             rockets.SetActive(true);
         }
@@ -112,6 +113,7 @@ public class Player : MonoBehaviour
             col.gameObject.GetComponent<Traffic>().isCrashOccured = true;
         }
         GM.instance.isPlayerDeadByCopCar = isCopCar;
+        GM.instance.GetComponent<TimeModeManager>().IsPlayerRejuventaing = GM.instance.gameMode == GM.GameMode.TimeMode;
         NitroOff();
         GM.instance.Accident();
         speed = 0;
@@ -153,7 +155,6 @@ public class Player : MonoBehaviour
     IEnumerator LoadSameLevel()
     {
         TimeModeManager timeModeManager = GM.instance.GetComponent<TimeModeManager>();
-        timeModeManager.IsPlayerRejuventaing = true;
         float fadeTime = LocalizationManager.instance.GetComponent<Fading>().BeginFade(1);
         yield return new WaitForSeconds(fadeTime);
         transform.position = new Vector3(0, transform.position.y, transform.position.z);

@@ -162,18 +162,20 @@ public class GamePlayTests
     [Fact]
     public void NitroFillsToTheBikesLimitAndBoostsUntilEmpty()
     {
-        Run.Start();
+        Run.Start(before: () => PlayerPrefs.SetInt("LocalStoreNitroCount", 1));
         Run.Go();
         Host.RunUntil(() => global::Player.instance.speed == 10f);
-        Assert.True(Engine.Click("Nitro"));
+        Assert.True(Engine.Click("NitroButton"));
         Assert.False(global::Player.instance.rockets.activeSelf);
-        NitroHandler.instance.NitroCollected();
+        Assert.True(Engine.Click("Nitro"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LocalStoreNitroCount"));
+        Assert.False(PowerUpSpwaner.instance.powerupContainer.activeSelf);
         Engine.Run(1.5f);
         Assert.Equal(0.5f, NitroHandler.instance.filler.fillAmount, 3);
         NitroHandler.instance.IncreaseNitro();
         Engine.Run(1.5f);
         Assert.Equal(0.5f, NitroHandler.instance.filler.fillAmount, 3);
-        Assert.True(Engine.Click("Nitro"));
+        Assert.True(Engine.Click("NitroButton"));
         Assert.True(global::Player.instance.rockets.activeSelf);
         Engine.Run(1.5f);
         Assert.Equal(13f, global::Player.instance.speed);
@@ -181,6 +183,15 @@ public class GamePlayTests
         Assert.Equal(0f, NitroHandler.instance.filler.fillAmount);
         Engine.Run(2f);
         Assert.Equal(10f, global::Player.instance.speed);
+
+        NitroHandler.instance.NitroCollected();
+        Engine.Run(0.5f);
+        Assert.True(Engine.Click("NitroButton"));
+        Assert.False(NitroHandler.instance.nitroMeterGlow.enabled);
+        Host.RunUntil(() => !global::Player.instance.rockets.activeSelf);
+        NitroHandler.instance.IncreaseNitro();
+        Engine.Run(1.5f);
+        Assert.Equal(NitroHandler.instance.nitroIncreaseAmount, NitroHandler.instance.filler.fillAmount, 3);
     }
 
     [Fact]
@@ -344,6 +355,16 @@ public class GamePlayTests
         Assert.Equal("Congrats! On Completing the daily tasks", MNPopup.Shown.Title);
         LocalAchievements.instance.CheckDates();
         Assert.Equal(gems + 500, PlayerPrefs.GetInt("gems"));
+
+        Assert.True(MNPopup.Pick("Ok"));
+        Run.Place(spawner.instance.objects[0], 0f, 5f);
+        Host.RunUntil(() => Engine.ActiveSceneName == "gameOver", 12f);
+        Assert.True(Engine.Click("RaceAgain"));
+        Host.RunUntil(() => Engine.ActiveSceneName == "gamePlay" && oneTwoThree.isGo);
+        GM.instance.trafficSpwaner.SetActive(false);
+        Engine.Run(2f);
+        Assert.Equal("gamePlay", Engine.ActiveSceneName);
+        Assert.True(GM.instance.score > 0);
     }
 
     [Fact]

@@ -142,12 +142,16 @@ public class TimeModeTests
         Host.RunUntil(() => oneTwoThree.isGo);
         Run.Place(spawner.instance.objects[0], 0.9f, 5f, "101");
         Host.RunUntil(() => GM.dead);
-        Engine.Run(1.1f);
         Clock.defaultTime = 0.3f;
         Engine.Run(0.5f);
         Assert.True(Clock.IsTimeUp);
         Assert.False(GM.instance.continueWindow.activeSelf);
         Host.RunUntil(() => GM.instance.continueWindow.activeSelf);
+        Assert.Equal(0f, Run.Player.position.x);
+        Engine.Run(4.5f);
+        Assert.True(GM.instance.continueWindow.activeSelf);
+        Host.RunUntil(() => Engine.ActiveSceneName == "gameOver");
+        Assert.True(Host.Logged("ContinueTimeUp"));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ namespace Example
             // The HUD.
             var hud = Object("HUD", canvas);
             gm.pauseButton = Button("Pause", hud, gm.PauseButtonClicked).gameObject;
-            Button("Nitro", hud, player.NitroButton);
+            Button("NitroButton", hud, player.NitroButton);
             gm.gemsGUI = Counter("CoinsCounter", hud);
             gm.scoreGUI = Counter("ScoreCounter", hud);
             gm.distanceTravelled = Text("Distance", hud, "0");
