@@ -20,8 +20,6 @@ namespace Example
             return go;
         }
 
-        public static T Add<T>(GameObject go) where T : Component => go.AddComponent<T>();
-
         public static T Object<T>(string name, GameObject parent = null) where T : Component => Object(name, parent).AddComponent<T>();
 
         public static Text Text(string name, GameObject parent, string text = "", string key = null)

@@ -90,7 +90,7 @@ public class ContinueTimer : MonoBehaviour
     public void ContinueForVideo()
     {
         FirebaseAnalytics.LogEvent(FirebaseEventDecider.firebaseEventDeciderInstance.watchVideoButtonClicked, SessionParameters());
-        if (NewAdmob.Admob.Interstitial != null && NewAdmob.Admob.Interstitial.IsLoaded())
+        if (NewAdmob.Admob.Interstitial.IsLoaded())
         {
             isContinueTimerStarted = false;
             Player.instance.overlayForChartboostIniOS.SetActive(true);

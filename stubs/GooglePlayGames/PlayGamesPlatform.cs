@@ -94,8 +94,8 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration { }
     public class PlayerStats { }
-    public enum CommonStatusCodes { Success = 0, SignInRequired = 4, NetworkError = 7, InternalError = 8 }
-    public enum Gravity { TOP = 48, BOTTOM = 80, LEFT = 3, RIGHT = 5, CENTER_HORIZONTAL = 1 }
+    public enum CommonStatusCodes { }
+    public enum Gravity { }
 }
 
 namespace GooglePlayGames.OurUtils

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInOutSine, spring, punch }
+    public enum EaseType { linear }
 
     Hashtable args;
     bool move;

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the engine's built-in components and assets: audio (records what plays), Animator
- * (records the played state and bools, no motion), Renderer, Material, textures (PNG through the
+ * (records the played state, no motion), Renderer, Material, textures (PNG through the
  * StbImageWriteSharp and StbImageSharp packages), Camera, and the physics pieces (BoxCollider,
  * Rigidbody) whose axis-aligned boxes are tested in pairs each FixedUpdate; as in the engine, the
  * contact messages reach disabled scripts too.
@@ -35,24 +35,19 @@ namespace UnityEngine
         public readonly List<string> Played = new List<string>();
 
         public void Play() { isPlaying = clip != null; Played.Add(clip?.name); }
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip c) => Played.Add(c?.name);
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => Engine.Write("Sound " + (c?.name ?? "null"));
     }
 
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public class Animator : Behaviour
     {
         public AnimatorUpdateMode updateMode;
-        public float speed = 1f;
         public string State { get; private set; } = "";
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void Play(string stateName) => State = stateName;
-        public void SetBool(string n, bool v) => bools[n] = v;
-        public bool GetBool(string n) => bools.TryGetValue(n, out var v) && v;
-        public void SetFloat(string n, float v) { }
+        public void SetBool(string n, bool v) { }
     }
 
     public class Texture : Object
@@ -98,7 +93,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
         public Material(string name) { this.name = name; }
@@ -106,7 +100,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material("Default-Material");
     }
 
@@ -125,12 +118,11 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -148,7 +140,7 @@ namespace UnityEngine
     {
         static (Vector3 min, Vector3 max) Box(BoxCollider b)
         {
-            Vector3 c = b.transform.TransformPoint(b.center);
+            Vector3 c = b.transform.position;
             Vector3 s = Vector3.Scale(b.transform.lossyScale, b.size) * 0.5f;
             s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
             return (c - s, c + s);
@@ -202,7 +194,6 @@ namespace UnityEngine
     public class GUITexture : Behaviour
     {
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        public Texture texture;
         public Rect pixelInset;
     }
 

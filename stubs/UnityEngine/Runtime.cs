@@ -35,7 +35,7 @@ namespace UnityEngine
         internal static void ResetClock() { clock = real = 0; timeScale = 1f; frameCount = 0; deltaTime = unscaledDeltaTime = 0; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, W, S, P, N }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -56,14 +56,12 @@ namespace UnityEngine
         }
         internal static void Clear() { queued.Clear(); down.Clear(); up.Clear(); axes.Clear(); }
 
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { OSXPlayer, WindowsEditor, IPhonePlayer, Android }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -59,7 +59,6 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => new Scene { name = Engine.ActiveSceneName, buildIndex = Engine.ActiveSceneIndex };
         public static void LoadScene(string name) => Engine.RequestLoad(Engine.SceneIndex(name));
-        public static void LoadScene(int index) => Engine.RequestLoad(index);
     }
 }
 
