@@ -1,8 +1,5 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Xunit;
 
 public class GameOverTests
@@ -27,21 +24,19 @@ public class GameOverTests
         return Host.Find<gameOver>("SCRIPT");
     }
 
-    static string Text(string name) => Host.Find<Text>(name).text;
-
     [Fact]
     public void ResultsShowWithAdsUnlessRemoved()
     {
         // A first launch, whose store start creates the banner.
-        typeof(InAppPurchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Host.SetStatic<InAppPurchaser>("m_StoreController", null);
         Reach();
-        Assert.Equal(("Coins - 3,210", "Score - 1,234", "High Score - 5,000"), (Text("Coins"), Text("Score"), Text("HighScore")));
+        Assert.Equal(("Coins - 3,210", "Score - 1,234", "High Score - 5,000"), (Host.Text("Coins"), Host.Text("Score"), Host.Text("HighScore")));
         Assert.True(Host.Logged("Ads interstitial shown"));
         Assert.True(Host.Logged("Ads banner shown"));
         Assert.True(Host.Logged("Chartboost interstitial cached for Home Screen"));
 
         Reach("TimeMode", 2, adsRemoved: true);
-        Assert.Equal("High Score - 2,500", Text("HighScore"));
+        Assert.Equal("High Score - 2,500", Host.Text("HighScore"));
         Assert.False(Host.Logged("Ads interstitial shown"));
         Assert.False(Host.Logged("Chartboost"));
         Assert.Empty(Engine.Errors);
@@ -82,11 +77,8 @@ public class GameOverTests
         Reach();
         Engine.Click("Store");
         Engine.Step();
-        Engine.Click("Buy2000Coins");
-        Assert.True(Host.Logged("Billing purchase wrongwayracing.consumable.1.99 unpaid"));
-        InAppPurchaser.purchaserInstance.ProcessPurchase(new PurchaseEventArgs(
-            new Product(new ProductDefinition("wrongwayracing.consumable.1.99", ProductType.Consumable))));
-        Assert.Equal("Coins - 5,210", Text("Coins"));
+        Host.BuyPaid("Buy2000Coins");
+        Assert.Equal("Coins - 5,210", Host.Text("Coins"));
         Input.Press(KeyCode.Escape);
         Engine.Step();
         Engine.Step();

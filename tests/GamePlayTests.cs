@@ -85,7 +85,7 @@ public class GamePlayTests
 
         var close = Run.Place(spawner.instance.objects[0], 0.9f, 8f);
         Host.RunUntil(() => GM.instance.totalCloseCalls == 1);
-        Assert.True(Engine.LiveObjects().Any(o => o.name.StartsWith("GS")));
+        Assert.Contains(Engine.LiveObjects(), o => o.name.StartsWith("GS"));
         Assert.NotEqual(0f, Camera.main.transform.localPosition.x - Run.Player.position.x);
         Host.RunUntil(() => NitroHandler.instance.filler.fillAmount >= 0.1f - 1e-4f);
         Host.RunUntil(() => GM.instance.totalCarsCrossedInSingleRun == 1);

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -40,9 +38,6 @@ public class MainMenuTests
     static GameObject Obj(string name) => Engine.LiveObjects().First(g => g.name == name);
 
     static string Coins => Obj("TotalCoins").GetComponent<Text>().text;
-
-    static void SetStatic<T>(string field, object value) =>
-        typeof(T).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 
     static string Day(int days) => DateTime.Today.AddDays(days).ToString();
 
@@ -171,7 +166,7 @@ public class MainMenuTests
         Click("Buy2000Coins");
         Click("RemoveAdsTab");
         Click("RemoveAds");
-        Assert.True(Host.Logged("Billing purchase wrongwayracing.nonconsumable.removeads unpaid"));
+        Assert.Equal(2, Engine.Log.Count(l => l.StartsWith("Billing purchase ") && l.EndsWith(" unpaid")));
         Assert.Equal(0, PlayerPrefs.GetInt("gems"));
         Assert.False(PlayerPrefs.HasKey("InAppPurchaseStatus"));
         Click("Restore");
@@ -185,19 +180,14 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void PaidPurchasesAddCoinsAndRemoveAds()
+    public void PaidRemoveAdsSavesTheStatusAndDestroysTheBanner()
     {
-        SetStatic<InAppPurchaser>("m_StoreController", null);
+        Host.SetStatic<InAppPurchaser>("m_StoreController", null);
         Menu();
         Engine.Run(0.5f);
         Click("Store");
-        var purchaser = InAppPurchaser.purchaserInstance;
-        purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("wrongwayracing.consumable.1.99", ProductType.Consumable))));
-        Assert.Equal(2000, PlayerPrefs.GetInt("gems"));
-        Engine.Run(1.1f);
-        Assert.Equal("2,000", Coins);
-
-        purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("wrongwayracing.nonconsumable.removeads", ProductType.NonConsumable))));
+        Click("RemoveAdsTab");
+        Host.BuyPaid("RemoveAds");
         Assert.Equal("True", PlayerPrefs.GetString("InAppPurchaseStatus"));
         Assert.True(Host.Logged("Ads banner destroyed"));
     }
@@ -326,7 +316,7 @@ public class MainMenuTests
     [Fact]
     public void LeaderboardsAndAchievementsSignInWhenNeeded()
     {
-        SetStatic<AuthenticationForLeaderboard>("authenticatePlayer", false);
+        Host.SetStatic<AuthenticationForLeaderboard>("authenticatePlayer", false);
         Menu();
         Assert.Single(Engine.Log, l => l.StartsWith("PlayGames sign-in"));
         PlayerPrefs.SetInt("hScore", 120);

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,7 +10,7 @@ public class PlayerSelectTests
     static playerSelect Open(Action prefs = null, string save = null)
     {
         // A first launch: the store starts again and requests the banner.
-        typeof(InAppPurchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Host.SetStatic<InAppPurchaser>("m_StoreController", null);
         Host.Start(save);
         Engine.Step();
         prefs?.Invoke();
@@ -22,7 +20,6 @@ public class PlayerSelectTests
         return playerSelect.instance;
     }
 
-    static string Text(string name) => Host.Find<Text>(name).text;
     static Bike Record(int bike) => BikeDetailsManager.instance.loadedData.bikes[bike - 1];
 
     [Fact]
@@ -35,11 +32,11 @@ public class PlayerSelectTests
             PlayerPrefs.SetInt("SelectedSubMode_EndlessMode", 4);
         });
         Assert.Equal(-30f, select.playersParent.transform.position.x);
-        Assert.Equal("750", Text("PowerCoins"));
-        Assert.Equal("0/3", Text("NitroLevel"));
+        Assert.Equal("750", Host.Text("PowerCoins"));
+        Assert.Equal("0/3", Host.Text("NitroLevel"));
         Assert.Equal(1f, select.refForBikeUpgradeScript.powerFiller.transform.GetChild(0).GetComponent<Image>().fillAmount);
         Assert.Equal(0.5f, select.refForBikeUpgradeScript.powerFiller.transform.GetChild(1).GetComponent<Image>().fillAmount);
-        Assert.Equal("1,234", Text("TotalCoins"));
+        Assert.Equal("1,234", Host.Text("TotalCoins"));
         Assert.True(Host.Logged("Ads banner shown"));
         Assert.Equal("endlessSubMode4Clicked", select.subModes_EndlessMode[3].sprite.name);
         Assert.Equal("timeSubMode1Clicked", select.subModes[0].sprite.name);
@@ -62,11 +59,11 @@ public class PlayerSelectTests
         Assert.Equal(1, select.SelectedBike);
         Engine.Click("Next");
         Engine.Click("Next");
-        Assert.Equal("4000", Text("Price"));
+        Assert.Equal("4000", Host.Text("Price"));
         Assert.False(select.UpgradeButtons.activeSelf);
         for (int i = 0; i < 3; i++) Engine.Click("Next");
         Assert.Equal(5, select.SelectedBike);
-        Assert.Equal("15000", Text("Price"));
+        Assert.Equal("15000", Host.Text("Price"));
         Engine.Run(1.1f);
         Assert.Equal(-116.7f, select.playersParent.transform.position.x, 2);
         Engine.Click("Back");
@@ -95,15 +92,15 @@ public class PlayerSelectTests
     [Fact]
     public void UpgradesAreSavedMaxAtThreeAndComeBackAfterARestart()
     {
-        var save = Path.Combine(Path.GetTempPath(), "bike-tests-" + Guid.NewGuid().ToString("N"));
-        Open(() => PlayerPrefs.SetInt("gems", 10000), save);
+        Open(() => PlayerPrefs.SetInt("gems", 10000));
+        string save = Application.persistentDataPath;
         Engine.Click("UpgradeHandling");
         Engine.Click("UpgradeNitro");
         Engine.Click("UpgradePower");
         Assert.Equal(8500, PlayerPrefs.GetInt("gems"));
         Assert.Equal(135, Record(1).topSpeed);
-        Assert.Equal("1000", Text("PowerCoins"));
-        Assert.Equal("1/3", Text("PowerLevel"));
+        Assert.Equal("1000", Host.Text("PowerCoins"));
+        Assert.Equal("1/3", Host.Text("PowerLevel"));
         Assert.Equal(1, Record(1).handlingUpgradedCount);
         Assert.Equal(0.55f, Record(1).nitro, 3);
         Engine.Click("UpgradePower");
@@ -115,8 +112,8 @@ public class PlayerSelectTests
         Engine.Step();
 
         Open(null, save);
-        Assert.Equal("3/3", Text("PowerLevel"));
-        Assert.Equal("1/3", Text("HandlingLevel"));
+        Assert.Equal("3/3", Host.Text("PowerLevel"));
+        Assert.Equal("1/3", Host.Text("HandlingLevel"));
         Assert.Equal(145, Record(1).topSpeed);
     }
 
@@ -183,10 +180,10 @@ public class PlayerSelectTests
     {
         Open(() => PlayerPrefs.SetInt("gems", 100));
         Engine.Click("Store");
-        Assert.Equal("100", Text("StoreCoins"));
-        InAppPurchaser.purchaserInstance.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("wrongwayracing.consumable.1.99", ProductType.Consumable))));
+        Assert.Equal("100", Host.Text("StoreCoins"));
+        Host.BuyPaid("Buy2000Coins");
         Engine.Run(1.1f);
-        Assert.Equal("2,100", Text("StoreCoins"));
+        Assert.Equal("2,100", Host.Text("StoreCoins"));
         Input.Press(KeyCode.Escape);
         Engine.Step();
         Engine.Step();

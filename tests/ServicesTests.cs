@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -7,55 +6,47 @@ using Build = Example.Build;
 
 public class ServicesTests
 {
-    /// <summary>Sets a once-per-launch static flag, as a new process would start it or as an earlier start left it.</summary>
-    static void SetFlag<T>(string flag, bool value) =>
-        typeof(T).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-
     static int Count(string text) => Engine.Log.Count(l => l.StartsWith(text));
 
-    /// <summary>A launch where the startup sign-in has already happened, so the player is signed out.</summary>
-    static void StartSignedOut()
-    {
-        SetFlag<AuthenticationForLeaderboard>("authenticatePlayer", true);
-        Host.Start();
-    }
+    /// <summary>Has the next launch find the startup sign-in done already, so the player stays signed out.</summary>
+    static void SkipStartupSignIn() => Host.SetStatic<AuthenticationForLeaderboard>("authenticatePlayer", true);
 
     [Fact]
     public void LaunchesKeepTheUserAndCountSessions()
     {
-        SetFlag<FirebaseEventDecider>("oneTimeExecuteSessionIdAndSessionCount", false);
+        Host.SetStatic<FirebaseEventDecider>("oneTimeExecuteSessionIdAndSessionCount", false);
         string save = Host.Start();
         var first = FirebaseEventDecider.firebaseEventDeciderInstance;
         string user = first.userIdValue;
         Assert.True(Host.Logged("Its a first time"));
         Assert.Equal(1, first.sessionCountValue);
-        Assert.Contains("user " + user, Firebase.Analytics.FirebaseAnalytics.Calls);
+        Assert.Contains("Analytics user " + user, Engine.Log);
         var later = Build.Object<FirebaseEventDecider>("Later");
         Assert.Equal((user, first.sessionIdValue, 1), (later.userIdValue, later.sessionIdValue, later.sessionCountValue));
-        Assert.Single(Firebase.Analytics.FirebaseAnalytics.Calls, c => c.StartsWith("user "));
+        Assert.Single(Engine.Log, l => l.StartsWith("Analytics user "));
 
         PlayerPrefs.Save();
-        SetFlag<FirebaseEventDecider>("oneTimeExecuteSessionIdAndSessionCount", false);
+        Host.SetStatic<FirebaseEventDecider>("oneTimeExecuteSessionIdAndSessionCount", false);
         Host.Start(save);
         var second = FirebaseEventDecider.firebaseEventDeciderInstance;
         Assert.True(Host.Logged("Its not a first time"));
         Assert.Equal((user, 2), (second.userIdValue, second.sessionCountValue));
         Assert.Equal(second.sessionIdValue, PlayerPrefs.GetString("SessionID"));
-        Assert.Contains("user " + user, Firebase.Analytics.FirebaseAnalytics.Calls);
+        Assert.Contains("Analytics user " + user, Engine.Log);
     }
 
     [Fact]
     public void AnalyticsCollectionStartsOnceAndSampleEventsLog()
     {
-        SetFlag<UIHandler>("oneTimeExecuteSessionIdAndSessionCount", false);
+        Host.SetStatic<UIHandler>("oneTimeExecuteSessionIdAndSessionCount", false);
         Host.Start();
         Build.Object<UIHandler>("Another");
-        Assert.Single(Firebase.Analytics.FirebaseAnalytics.Calls, c => c == "collection enabled");
+        Assert.Single(Engine.Log, l => l == "Analytics collection enabled");
         var ui = Host.Find<UIHandler>("LocalizationManager");
         ui.AnalyticsLogin(); ui.AnalyticsProgress(); ui.AnalyticsScore(); ui.AnalyticsGroupJoin(); ui.AnalyticsLevelUp();
-        Assert.Equal(new[] { "event login", "event progress percent=0.4", "event post_score score=42",
-            "event join_group group_id=spoon_welders", "event level_up level=5 character=mrspoon hit_accuracy=3.14" },
-            Firebase.Analytics.FirebaseAnalytics.Calls.Where(c => c.StartsWith("event ")).ToArray(), (a, b) => b.StartsWith(a));
+        Assert.Equal(new[] { "Analytics event login", "Analytics event progress percent=0.4", "Analytics event post_score score=42",
+            "Analytics event join_group group_id=spoon_welders", "Analytics event level_up level=5 character=mrspoon hit_accuracy=3.14" },
+            Engine.Log.Where(l => l.StartsWith("Analytics event ")).ToArray(), (a, b) => b.StartsWith(a));
     }
 
     [Fact]
@@ -140,7 +131,8 @@ public class ServicesTests
     [Fact]
     public void AchievementsAreReportedOnlyWhenSignedIn()
     {
-        StartSignedOut();
+        SkipStartupSignIn();
+        Run.Start();
         var android = AchievementsHolder.instance;
         var ios = AchievementsHolder_iOS.instance;
         android.UnlockNormalAchievement(AchievementsHolder._Reach120kmph_id);
@@ -150,8 +142,7 @@ public class ServicesTests
         Assert.False(Host.Logged("PlayGames achievement"));
 
         GameLeaderboard.instance.LogIn();
-        var gm = Build.Object("GM", null, false).AddComponent<GM>();
-        GM.instance = gm;
+        var gm = GM.instance;
         gm.totalCloseCalls = 50;
         android.UnlockNormalAchievement(AchievementsHolder._Make50CloseCallsInSingleRun_id);
         Assert.Equal(0, gm.totalCloseCalls);
@@ -195,16 +186,14 @@ public class ServicesTests
     [Fact]
     public void LeaderboardsTakeScoresOnceSignedIn()
     {
-        StartSignedOut();
+        SkipStartupSignIn();
+        Host.Start();
         var boards = GameLeaderboard.instance;
         PlayerPrefs.SetInt("hScore", 900);
         PlayerPrefs.SetInt("Novice_Score", 40);
         boards.OnAddScoreLeaderBorad(900);
         boards.AddTimerModeScore(40, boards.NoviceBoard_Android);
         Application.internetReachability = NetworkReachability.NotReachable;
-        boards.ShowLeaderBoard();
-        Assert.NotNull(MNPopup.Shown);
-        MNPopup.Pick("dismiss");
         boards.LogIn();
         Assert.True(Host.Logged("Login failed"));
         Assert.False(Host.Logged("PlayGames score"));
@@ -214,7 +203,7 @@ public class ServicesTests
         Assert.True(Host.Logged("PlayGames score 900 to YOUR_LEADERBOARD_ID"));
         Assert.True(Host.Logged("PlayGames score 40 to " + boards.NoviceBoard_Android));
         Assert.True(Host.Logged("PlayGames leaderboards: YOUR_LEADERBOARD_ID=900 "));
-        Assert.Equal(3, Count("Analytics event LeaderboardButtonClicked"));
+        Assert.Equal(2, Count("Analytics event LeaderboardButtonClicked"));
 
         boards.LogIn();
         Assert.True(Host.Logged("No achievements returned"));

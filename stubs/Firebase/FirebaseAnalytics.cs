@@ -1,9 +1,8 @@
 /*
  * Stand-in for Firebase (Firebase and Firebase.Analytics): the dependencies are available, and
- * every analytics call is recorded and printed as one line.
+ * every analytics call is printed as one line of the engine's log.
  */
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -42,16 +41,7 @@ namespace Firebase.Analytics
         public const string ParameterLevel = "level";
         public const string ParameterCharacter = "character";
 
-        /// <summary>Every call, as the line it printed.</summary>
-        public static readonly List<string> Calls = new List<string>();
-
-        static FirebaseAnalytics() { Engine.ResetHooks += Calls.Clear; }
-
-        static void Record(string line)
-        {
-            Calls.Add(line);
-            Engine.Write("Analytics " + line);
-        }
+        static void Record(string line) => Engine.Write("Analytics " + line);
 
         public static void LogEvent(string name) => Record("event " + name);
         public static void LogEvent(string name, string parameterName, string value) => LogEvent(name, new Parameter(parameterName, value));
