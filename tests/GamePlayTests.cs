@@ -308,7 +308,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void ContinueByVideoRevivesAndTheTimerRunningOutEndsTheRun()
+    public void WithoutCoinsAWatchedVideoRevives()
     {
         Run.Start();
         Run.Go();
@@ -321,13 +321,6 @@ public class GamePlayTests
         Assert.True(Host.Logged("Analytics event VideoWatchedSuccessfully"));
         Assert.False(GM.dead);
         Assert.False(global::Player.instance.overlayForChartboostIniOS.activeSelf);
-
-        Run.Start();
-        Run.Go();
-        Run.Place(spawner.instance.objects[0], 0f, 5f);
-        Host.RunUntil(() => GM.instance.continueWindow.activeSelf);
-        Host.RunUntil(() => Engine.ActiveSceneName == "gameOver", 12f);
-        Assert.True(Host.Logged("ContinueTimeUp"));
     }
 
     [Fact]
@@ -359,6 +352,7 @@ public class GamePlayTests
         Assert.True(MNPopup.Pick("Ok"));
         Run.Place(spawner.instance.objects[0], 0f, 5f);
         Host.RunUntil(() => Engine.ActiveSceneName == "gameOver", 12f);
+        Assert.True(Host.Logged("ContinueTimeUp"));
         Assert.True(Engine.Click("RaceAgain"));
         Host.RunUntil(() => Engine.ActiveSceneName == "gamePlay" && oneTwoThree.isGo);
         GM.instance.trafficSpwaner.SetActive(false);

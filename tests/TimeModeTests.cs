@@ -150,8 +150,6 @@ public class TimeModeTests
         Assert.Equal(0f, Run.Player.position.x);
         Engine.Run(4.5f);
         Assert.True(GM.instance.continueWindow.activeSelf);
-        Host.RunUntil(() => Engine.ActiveSceneName == "gameOver");
-        Assert.True(Host.Logged("ContinueTimeUp"));
     }
 
     [Fact]

@@ -19,7 +19,7 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId => id;
-        public ProductDefinition(string id, ProductType type) { this.id = id; }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
@@ -80,7 +80,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(IPurchasingModule module) => new ConfigurationBuilder();
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new Product(new ProductDefinition(id, type)));
+            products.Add(new Product(new ProductDefinition(id)));
             return this;
         }
     }

@@ -147,6 +147,7 @@ namespace UnityEngine
         public Transform transform => gameObjectRef.transform;
         public override string name { get => gameObjectRef?.name ?? ""; set { if (gameObjectRef != null) gameObjectRef.name = value; } }
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
+        public void SendMessage(string methodName) => gameObjectRef.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
     }
 
     public class Behaviour : Component
