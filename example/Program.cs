@@ -95,7 +95,7 @@ namespace Example
             return !Engine.QuitRequested;
         }
 
-        /// <summary>Prints the active scene, its active texts and buttons, the IMGUI controls and the popup.</summary>
+        /// <summary>Prints the active scene, its active texts, buttons, playing audio and scene objects, the IMGUI controls and the popup.</summary>
         public static void Show()
         {
             Console.WriteLine("scene " + Engine.ActiveSceneName);
@@ -107,9 +107,6 @@ namespace Example
                 if (guiText != null && guiText.enabled && guiText.text.Length > 0) Console.WriteLine("  text " + go.name + ": " + guiText.text);
                 var button = go.GetComponent<Button>();
                 if (button != null) Console.WriteLine("  button " + go.name + (button.interactable ? "" : " (not interactable)"));
-            }
-            foreach (var go in Engine.LiveObjects().Where(g => g.activeInHierarchy))
-            {
                 var audio = go.GetComponent<AudioSource>();
                 if (audio != null && audio.isPlaying) Console.WriteLine("  audio " + go.name + ": " + audio.clip.name);
                 if ((go.transform.parent == null || go.transform.parent.parent == null) && go.transform.root.name != "Canvas")
