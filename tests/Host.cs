@@ -27,11 +27,13 @@ static class Host
         public override void After(MethodInfo test) { if (Directory.Exists(saves)) Directory.Delete(saves, true); }
     }
 
-    /// <summary>Starts from the startup scene on an empty save folder and waits for the main menu.</summary>
+    /// <summary>Starts from the startup scene on an empty save folder and waits for the main menu;
+    /// the game's static run flags start clear, as in a new process.</summary>
     public static string Start(string save = null, int seed = 1)
     {
         save ??= Path.Combine(saves, (++count).ToString());
         Engine.Output = null;
+        GM.pause = GM.dead = GM.countDown = oneTwoThree.isGo = false;
         Example.Scenes.Start(save, seed);
         RunUntil(() => Engine.ActiveSceneName == "mainMenu");
         return save;

@@ -114,6 +114,7 @@ public class TimeModeTests
         Clock.defaultTime = 1f;
         Host.RunUntil(() => GM.instance.continueWindow.activeSelf);
         Assert.True(Clock.IsTimeUp);
+        Example.Program.Show();
         Assert.True(Engine.Click("ContinueForCoins"));
         Assert.False(GM.dead);
         Assert.Equal("10", Clock.seconds.text);

@@ -30,11 +30,13 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        /// <summary>As in the engine, a source without a clip plays nothing.</summary>
+        public bool isPlaying => playing && clip != null;
         /// <summary>Every clip this source started, in order.</summary>
         public readonly List<string> Played = new List<string>();
 
-        public void Play() { isPlaying = clip != null; Played.Add(clip?.name); }
+        public void Play() { playing = clip != null; Played.Add(clip?.name); }
         public void PlayOneShot(AudioClip c) => Played.Add(c?.name);
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => Engine.Write("Sound " + (c?.name ?? "null"));
     }
