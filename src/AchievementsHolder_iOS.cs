@@ -184,10 +184,10 @@ public class AchievementsHolder_iOS : MonoBehaviour
                 thePreviousAchievementCalled = achievementId;
                 Social.ReportProgress(achievementId, 100.0, success =>
                 {
+                    thePreviousAchievementCalled = null;
                     if (success)
                     {
                         Debug.Log("success " + success);
-                        thePreviousAchievementCalled = null;
                         AssignAchievementStatus(achievementId, true);
                         if (achievementId == _Make50CloseCallsInSingleRun_id || achievementId == _Make100CloseCallsInSingleRun_id || achievementId == _Make200CloseCallsInSingleRun_id)
                         {
@@ -245,9 +245,9 @@ public class AchievementsHolder_iOS : MonoBehaviour
                 thePreviousAchievementCalled_CoinsCollected = achievementId;
                 Social.ReportProgress(achievementId, 100.0, success =>
                 {
+                    thePreviousAchievementCalled_CoinsCollected = null;
                     if (success)
                     {
-                        thePreviousAchievementCalled_CoinsCollected = null;
                         LoadAllAchievements();
                         Debug.Log("UnlockIncrementalAchievementsForCoinCollection_WithReportProgress");
                     }

@@ -144,7 +144,7 @@ public class CopCar : MonoBehaviour
         {
              Player.instance.GetComponent<NavMeshObstacle>().enabled = false;
         }
-        else if(!Player.instance.cheat && !Player.instance.GetComponent<NavMeshObstacle>().enabled )
+        else if(!Player.instance.cheat && !isSetDestination && !Player.instance.GetComponent<NavMeshObstacle>().enabled )
         {
             Player.instance.GetComponent<NavMeshObstacle>().enabled = true; 
         }

@@ -40,7 +40,7 @@ public class CountingGUI : MonoBehaviour {
         }
         else
         {
-            currentTexture = textures[1];
+            currentTexture = textures[0];
         }
     }
     void OnGUI()
@@ -61,6 +61,16 @@ public class CountingGUI : MonoBehaviour {
             {
                 GUI.Box(new Rect(10 + offset.x, 10 + offset.y, size.x, size.y), currentTexture, UiBox);
                 GUI.Box(new Rect( 10 + offset.x , (size.y + offset.y)+10 , size.x, size.y / 2), (currentValue).ToString(), IntBox);
+            }
+            else if (Positions == positions.BottomRight)
+            {
+                GUI.Box(new Rect(Screen.width - size.x + offset.x - 10, Screen.height - size.y * 1.5f + offset.y - 10, size.x, size.y), currentTexture, UiBox);
+                GUI.Box(new Rect(Screen.width - size.x + offset.x - 10, Screen.height - size.y / 2 + offset.y - 10, size.x, size.y / 2), (currentValue).ToString(), IntBox);
+            }
+            else if (Positions == positions.BottomLeft)
+            {
+                GUI.Box(new Rect(10 + offset.x, Screen.height - size.y * 1.5f + offset.y - 10, size.x, size.y), currentTexture, UiBox);
+                GUI.Box(new Rect(10 + offset.x, Screen.height - size.y / 2 + offset.y - 10, size.x, size.y / 2), (currentValue).ToString(), IntBox);
             }
             else
             {

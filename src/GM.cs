@@ -17,7 +17,7 @@ public class GM : MonoBehaviour
 	float fadeColorA = 1;
 	Color faderColor = Color.black;
 
-	Rect faderScreen = new Rect (0, 0, Screen.width + 5, Screen.height);
+	Rect faderScreen;
 
 	public static bool dead;
 	public static bool mute;
@@ -172,6 +172,7 @@ public class GM : MonoBehaviour
 
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		player = GameObject.FindGameObjectWithTag ("Player");
+		faderScreen = new Rect (0, 0, Screen.width + 5, Screen.height);
 		faderScreen.x = (-Screen.width) / 1.995f;
 		faderScreen.y = (-Screen.height) / 2;
 
@@ -244,9 +245,12 @@ public class GM : MonoBehaviour
 	void OnApplicationFocus (bool status)
 	{
 		if (status) {
-			if (!instanceOfStopWatch.IsRunning) {
+			if (!instanceOfStopWatch.IsRunning && !pause) {
 				instanceOfStopWatch.Start ();
 			}
+			gems += gemsSavedOnFocusLoss;
+			PlayerPrefs.SetInt ("gems", PlayerPrefs.GetInt ("gems") - gemsSavedOnFocusLoss);
+			gemsSavedOnFocusLoss = 0;
 		} else {
 			if (instanceOfStopWatch.IsRunning) {
 				instanceOfStopWatch.Stop ();
@@ -257,12 +261,15 @@ public class GM : MonoBehaviour
 			}
 
 			PlayerPrefs.SetInt ("gems", gems + PlayerPrefs.GetInt ("gems"));
+			gemsSavedOnFocusLoss += gems;
 			gems = 0;
 		}
 	}
 
 	private bool isStopWatchStartedAfterClosingLocalAchievementsWindow;
+	private int gemsSavedOnFocusLoss;
 	private bool is5MinCompleted;
+	private bool isRide5kmsCounted;
 
 	public bool IsAnyOneOfTheAchivementsUnlocked {
 		get {
@@ -708,7 +715,8 @@ public class GM : MonoBehaviour
 			} else if (gameMode == GM.GameMode.EndlessMode) {
 				player.GetComponent<levelGenerator> ().DistanceCovered (score);
 			}
-			if (LocalAchievements.instance.activeLocalAchievements [3] && score == 2000 && PlayerPrefs.GetInt (LocalAchievements.instance.completedStatusOfLocalAchievements [3]) == 0) {
+			if (LocalAchievements.instance.activeLocalAchievements [3] && score == 2000 && !isRide5kmsCounted && PlayerPrefs.GetInt (LocalAchievements.instance.completedStatusOfLocalAchievements [3]) == 0) {
+				isRide5kmsCounted = true;
 				PlayerPrefs.SetInt ("ride5kms_localachievement", PlayerPrefs.GetInt ("ride5kms_localachievement") + 1);
 				if (PlayerPrefs.GetInt ("ride5kms_localachievement") >= 5) {
 					PlayerPrefs.SetInt (LocalAchievements.instance.completedStatusOfLocalAchievements [3], 1);

@@ -118,7 +118,8 @@ public class LocalAchievements : MonoBehaviour {
 			// The start date is stored as a string and read back with Convert.ToDateTime, so both
 			// use the device's culture format.
 			PlayerPrefs.SetString ("DateInitialized_Start_LocalAchievements", startDate.ToString ()); 
-			localAchievements = reshuffle (localAchievements); 
+			localAchievements = reshuffle (new int[13] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 }); 
+			activeLocalAchievements = new bool[13];
 			for (int count = 0; count < 5; count++) {
 				Debug.Log (localAchievements [count]);
 				Debug.Log (localAchievementsData [count]);
@@ -219,7 +220,9 @@ public class LocalAchievements : MonoBehaviour {
 		// Banners are queued so several unlocks in one moment are shown in turn rather than
 		// overwriting each other.
 		unlockedIndexes.Add (num);
-		PlayAnimationOfAchievement ();
+		if (!IsInvoking ("PlayAnimationOfAchievement")) {
+			PlayAnimationOfAchievement ();
+		}
 	}
 
 	void PlayAnimationOfAchievement()

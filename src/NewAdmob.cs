@@ -123,9 +123,9 @@ public class NewAdmob : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
-            // Only a banner that reported a successful load is destroyed before the replacement is
-            // built.
-            if(BannerCached)
+            // The banner built before, loaded or still loading, is destroyed before the replacement
+            // is built.
+            if(BannerAd != null)
                 BannerAd.Destroy();
             BannerPosition = Position;
             Admob.BannerStart(BannerUnitId);
@@ -147,7 +147,7 @@ public class NewAdmob : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
-            if(BannerCached)
+            if(BannerAd != null)
                 BannerAd.Destroy();
             BannerSize = Size;
             Admob.BannerStart(BannerUnitId);
@@ -194,7 +194,7 @@ public class NewAdmob : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
-            if(BannerCached)
+            if(BannerAd != null)
                 BannerAd.Destroy();
             // BannerStart saves NewUnitId as BannerUnitId, so later resizes and moves reuse the
             // new id.
@@ -396,9 +396,9 @@ public class NewAdmob : MonoBehaviour
     {
         Debug.Log("#####Destroy Ad ");
 
-        // Only the banner is destroyed here, and only once it has loaded. BannerCached is left
+        // Only the banner is destroyed here, loaded or still loading. BannerCached is left
         // unchanged, and the interstitial is not touched.
-        if (BannerCached)
+        if (BannerAd != null)
         {
             Debug.Log("####Destroy Ad calling");
             BannerAd.Destroy();

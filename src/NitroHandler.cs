@@ -59,7 +59,7 @@ public class NitroHandler : MonoBehaviour {
 		}
 		
 		else if(filler.fillAmount <= 0 && !isSecondTimeNitroDepleted && isSecondTimeNitroFilled){
-			isSecondTimeNitroFilled = true;			
+			isSecondTimeNitroDepleted = true;			
 			// This achievement's PlayerPrefs key holds 1 once awarded, so the unlock and the
 			// GameManager flag happen only on the first completion.
 			if(PlayerPrefs.GetInt(LocalAchievements.instance.completedStatusOfLocalAchievements[6]) == 0){
@@ -110,7 +110,7 @@ public class NitroHandler : MonoBehaviour {
 		                         			iTween.Hash(
 		                         				"from", filler.fillAmount,
 		                         				"to", finalValue,
-		                         				"time", 1.0f,
+		                         				"time", time,
 		                         				"onupdatetarget", gameObject,
 		                          				"onupdate", "tweenOnUpdateCallBack",
 		                         				"oncomplete", "OnCompleteAnimation",

@@ -115,7 +115,7 @@ public class TimeModeManager : MonoBehaviour {
 
 			defaultTime -= Time.deltaTime;
 			t = TimeSpan.FromSeconds (defaultTime);
-			if (t.Seconds <= 0 && t.Minutes == 0) {
+			if (defaultTime <= 0) {
 				defaultTime = 0;
 				StopBlinkAnimation ();
 				CancelInvoke ("PlayTickSound");
@@ -150,7 +150,7 @@ public class TimeModeManager : MonoBehaviour {
 						PlayTickSound ();
 					}
 				}
-				milliseconds_Time = float.Parse("0."+t.Milliseconds.ToString());
+				milliseconds_Time = t.Milliseconds / 1000f;
 				milliseconds_String = Math.Round(milliseconds_Time, 2).ToString();
 				splitData = milliseconds_String.Split ('.');
 				if (splitData.Length > 1) {
@@ -160,7 +160,7 @@ public class TimeModeManager : MonoBehaviour {
 
             }else if(t.Minutes == 1) {
 				seconds.text = (60+t.Seconds).ToString ();
-				milliseconds_Time = float.Parse("0."+t.Milliseconds.ToString());
+				milliseconds_Time = t.Milliseconds / 1000f;
 				milliseconds_String = Math.Round(milliseconds_Time, 2).ToString();
 				splitData = milliseconds_String.Split ('.');
 				if (splitData.Length > 1) {
@@ -203,6 +203,7 @@ public class TimeModeManager : MonoBehaviour {
 		defaultTime += AdditionalTimeAfterLap;
 		Debug.Log ("defaultTime " + defaultTime);
 		isBlinkAnimationPlaying= false;
+		isNearTimeSoundPlaying = false;
 		StopBlinkAnimation ();
 		CancelInvoke ("PlayTickSound");
 		return defaultTime;

@@ -260,7 +260,7 @@ public class gameOver : MonoBehaviour
         int hScoreTemp = 0;
         #region For record Score in Time Mode
         if (gameMode == GameMode.EndlessMode) { hScoreTemp = PlayerPrefs.GetInt("hScore"); }
-        else if (gameMode == GameMode.TimeMode) { hScoreTemp = PlayerPrefs.GetInt("hScore_Timemode"); }
+        else if (gameMode == GameMode.TimeMode) { hScoreTemp = hScore; }
         #endregion
 
         int currentGame_Gems = PlayerPrefs.GetInt("CurrentGems");
@@ -300,7 +300,7 @@ public class gameOver : MonoBehaviour
             NativeShare.Share(filePath,
                 String.Format("Share With"),
                 LocalizationManager.instance.GetLocalizedValue("taptosharetitle"),
-                LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart1") + PlayerPrefs.GetInt("hScore") + LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart2") + gameLink, true, "nativeshare.test");
+                LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart1") + hScore + LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart2") + gameLink, true, "nativeshare.test");
         }
         else
         {

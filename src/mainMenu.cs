@@ -27,6 +27,7 @@ public class mainMenu : MonoBehaviour {
     public bool isFullBannerShowedForCoins = false;
 
     public string moreGamesURL = string.Empty;
+    private string androidLink = "https://play.google.com/store/apps/details?id=com.example.runner";
     bool exitAd;
 
     void Start()
@@ -238,7 +239,7 @@ public class mainMenu : MonoBehaviour {
         };
         FirebaseAnalytics.LogEvent(FirebaseEventDecider.firebaseEventDeciderInstance.rateButtonClicked, customParams);
         PlaySoundClip();
-        Application.OpenURL(moreGamesURL);
+        Application.OpenURL(androidLink);
     }
 
     public void ExitButton()

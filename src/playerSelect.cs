@@ -383,7 +383,7 @@ public class playerSelect : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("Bike3Bought") && PlayerPrefs.GetString("Bike3Bought") == "False")
             {
-                if (PlayerPrefs.GetInt("gems") > bike3Cost)
+                if (PlayerPrefs.GetInt("gems") >= bike3Cost)
                 {
                     PlayerPrefs.SetString("Bike3Bought", "True");
                     var totalAmount = PlayerPrefs.GetInt("gems");
@@ -430,7 +430,7 @@ public class playerSelect : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("Bike4Bought") && PlayerPrefs.GetString("Bike4Bought") == "False")
             {
-                if (PlayerPrefs.GetInt("gems") > bike4Cost)
+                if (PlayerPrefs.GetInt("gems") >= bike4Cost)
                 {
                     PlayerPrefs.SetString("Bike4Bought", "True");
                     var totalAmount = PlayerPrefs.GetInt("gems");
@@ -477,7 +477,7 @@ public class playerSelect : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("Bike5Bought") && PlayerPrefs.GetString("Bike5Bought") == "False")
             {
-                if (PlayerPrefs.GetInt("gems") > bike5Cost)
+                if (PlayerPrefs.GetInt("gems") >= bike5Cost)
                 {
                     PlayerPrefs.SetString("Bike5Bought", "True");
                     var totalAmount = PlayerPrefs.GetInt("gems");

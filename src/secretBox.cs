@@ -15,8 +15,12 @@ public class secretBox : MonoBehaviour
     string heading = string.Empty;
     string text = string.Empty;
 
-    Rect windowRect = new Rect(Screen.width / 2 - 200, Screen.height / 2 - 200, 400, 200);
+    Rect windowRect;
     string lockSecretCode = "RESET_CODE_PLACEHOLDER";
+    void Awake()
+    {
+        windowRect = new Rect(Screen.width / 2 - 200, Screen.height / 2 - 200, 400, 200);
+    }
 	void OnGUI ()
 	{
         if (showBox)

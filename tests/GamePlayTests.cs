@@ -110,6 +110,11 @@ public class GamePlayTests
         Host.RunUntil(() => GM.instance.gems == 15);
         Engine.Run(0.1f);
         Assert.Equal("15", GM.instance.gemsGUI.NewUIText.text);
+
+        GM.instance.gemsGUI.isAinmate = false;
+        GM.instance.gemsGUI.textures = new[] { GM.instance.gemsGUI.textures[0] };
+        Engine.Step();
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -204,6 +209,9 @@ public class GamePlayTests
         Run.Player.position = new Vector3(0, 0, 1312f);
         Engine.Run(0.1f);
         Assert.True(cop.GetComponent<BoxCollider>().enabled);
+        Run.Player.position += new Vector3(0, 0, 20f);
+        Engine.Step();
+        Assert.False(global::Player.instance.GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled);
         Host.RunUntil(() => GM.dead);
         Assert.True(GM.instance.isPlayerDeadByCopCar);
     }
@@ -339,7 +347,8 @@ public class GamePlayTests
             Host.RunUntil(() => GM.instance.totalCloseCalls == i + 1);
         }
         Assert.Equal("LocalAchievementUnlocked", LocalAchievements.instance.AchievementUnlocked.GetComponent<Animator>().State);
-        Assert.Equal("Make 5 close calls", LocalAchievements.instance.AchievementUnlocked.transform.GetChild(2).GetComponent<Text>().text);
+        Assert.Equal("Reach 100 km/h", LocalAchievements.instance.AchievementUnlocked.transform.GetChild(2).GetComponent<Text>().text);
+        Host.RunUntil(() => LocalAchievements.instance.AchievementUnlocked.transform.GetChild(2).GetComponent<Text>().text == "Make 5 close calls", 4f);
 
         int gems = PlayerPrefs.GetInt("gems");
         for (int i = 2; i <= 5; i++) PlayerPrefs.SetInt("LocalAchievement" + (i + 1) + "_status", 1);
@@ -374,6 +383,12 @@ public class GamePlayTests
         Engine.Step();
         Assert.True(Host.Logged("PlayGames achievement " + AchievementsHolder._Ride5kmsInsingleRun_id + " 100%"));
         Assert.True(AchievementsHolder.instance._Ride5kmsInsingleRun);
+
+        LocalAchievements.instance.activeLocalAchievements[3] = true;
+        Run.Player.position = new Vector3(0, 0, 2000.8f);
+        Engine.Run(0.5f);
+        Assert.True(GM.instance.score > 2000);
+        Assert.Equal(1, PlayerPrefs.GetInt("ride5kms_localachievement"));
     }
 
     [Fact]

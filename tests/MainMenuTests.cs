@@ -108,6 +108,9 @@ public class MainMenuTests
     {
         Menu();
         Click("RateUs");
+        Assert.True(Host.Logged("OpenURL https://play.google.com/store/apps/details?id=com.example.runner"));
+        Assert.False(Host.Logged("OpenURL https://example.com/more-games"));
+        Click("MoreGames");
         Assert.True(Host.Logged("OpenURL https://example.com/more-games"));
         Host.Find<mainMenu>("SCRIPT").moreGamesURL = "";
         Click("MoreGames");

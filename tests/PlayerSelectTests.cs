@@ -72,18 +72,18 @@ public class PlayerSelectTests
     }
 
     [Fact]
-    public void UnlockNeedsMoreCoinsThanThePrice()
+    public void UnlockNeedsAsManyCoinsAsThePrice()
     {
-        var select = Open(() => PlayerPrefs.SetInt("gems", 4000));
+        var select = Open(() => PlayerPrefs.SetInt("gems", 3999));
         Engine.Click("Next");
         Engine.Click("Next");
         Engine.Click("Unlock");
         Assert.Equal("Not Enough Coins", MNPopup.Shown.Title);
         MNPopup.Pick("Ok");
-        PlayerPrefs.SetInt("gems", 4001);
+        PlayerPrefs.SetInt("gems", 4000);
         Engine.Click("Unlock");
         Assert.Equal("Bike Unlocked", MNPopup.Shown.Title);
-        Assert.Equal(1, PlayerPrefs.GetInt("gems"));
+        Assert.Equal(0, PlayerPrefs.GetInt("gems"));
         Assert.Equal("True", PlayerPrefs.GetString("Bike3Bought"));
         Assert.True(select.UpgradeButtons.activeSelf);
         Assert.False(select.unlockBG.activeSelf);

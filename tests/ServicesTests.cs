@@ -52,7 +52,7 @@ public class ServicesTests
     [Fact]
     public void OneAdManagerDrivesTheBanner()
     {
-        Host.Start();
+        string save = Host.Start();
         Engine.Run(1);
         var ads = NewAdmob.Admob;
         ads.BannerStart("banner-a");
@@ -72,6 +72,16 @@ public class ServicesTests
         Assert.Equal(new[] { "Ads banner banner-a 468x60 at Bottom", "Ads banner destroyed",
             "Ads banner banner-a 320x50 at Bottom", "Ads banner destroyed", "Ads banner banner-b 320x50 at Bottom",
             "Ads banner hidden", "Ads banner shown", "Ads banner loaded", "#####Destroy Ad ", "####Destroy Ad calling", "Ads banner destroyed" }, lines);
+
+        PlayerPrefs.SetString("InAppPurchaseStatus", "False");
+        PlayerPrefs.Save();
+        Host.Start(save);
+        Engine.Step();
+        NewAdmob.Admob.BannerStart("banner-c");
+        NewAdmob.Admob.RepositionBanner(AdPosition.Bottom);
+        Engine.Step();
+        Assert.Equal(new[] { "Ads banner banner-c 468x60 at Top", "Ads banner destroyed", "Ads banner banner-c 468x60 at Bottom", "Ads banner loaded" },
+            Engine.Log.SkipWhile(l => !l.Contains("banner-c")).Where(l => l.StartsWith("Ads banner")));
     }
 
     [Fact]

@@ -447,6 +447,7 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat) =>
             invokes.Add((mb, name, Time.timeAsDouble + time, repeat));
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == mb && (name == null || i.name == name));
+        internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => i.mb == mb && i.name == name);
 
         static void RunInvokes()
         {
