@@ -293,8 +293,9 @@ public class NewAdmob : MonoBehaviour
         }
         else
         {
-            // A new InterstitialAd with the same unit id replaces the one just shown, so the next
-            // ShowInterstitial finds an ad ready.
+            // The ad just shown is destroyed and a new InterstitialAd with the same unit id replaces
+            // it, so the next ShowInterstitial finds an ad ready.
+            Interstitial.Destroy();
             Admob.InterstitialStart(InterstitialUnitId);
         }
     }
@@ -305,9 +306,9 @@ public class NewAdmob : MonoBehaviour
     public void ChangeInterstitialId(string NewUnitId)
     {
 
-        // Only a loaded ad is destroyed, and InterstitialStart then replaces the reference either
-        // way.
-        if (InterstitialCached)
+        // The current ad is destroyed, loaded or still loading, and InterstitialStart then replaces
+        // the reference.
+        if (Interstitial != null)
             Interstitial.Destroy();
         Admob.InterstitialStart(NewUnitId);
     }
@@ -353,8 +354,9 @@ public class NewAdmob : MonoBehaviour
             else
             {
                 // Not loaded yet, so a load starts now. HandleInterstitialLoaded then shows the ad
-                // if the active scene is mainMenu or gameOver.
+                // if the active scene is mainMenu or gameOver. The ad still loading is destroyed first.
                 InterstitialAuto = true;
+                Interstitial.Destroy();
                 Admob.InterstitialStart(InterstitialUnitId);
             }
         }
@@ -381,6 +383,7 @@ public class NewAdmob : MonoBehaviour
             else
             {
                 InterstitialAuto = true;
+                Interstitial.Destroy();
                 Admob.InterstitialStart(InterstitialUnitId);
             }
         }
