@@ -218,6 +218,9 @@ public class NewAdmob : MonoBehaviour
         {
 
             InterstitialUnitId = AdUnitId;
+            // The ad this replaces, shown, loaded or still loading, is destroyed first.
+            if (Interstitial != null)
+                Interstitial.Destroy();
             Interstitial = new InterstitialAd(AdUnitId);
             Interstitial.OnAdLoaded += HandleInterstitialLoaded;
             Interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
@@ -293,9 +296,8 @@ public class NewAdmob : MonoBehaviour
         }
         else
         {
-            // The ad just shown is destroyed and a new InterstitialAd with the same unit id replaces
-            // it, so the next ShowInterstitial finds an ad ready.
-            Interstitial.Destroy();
+            // A new InterstitialAd with the same unit id replaces the one just shown, so the next
+            // ShowInterstitial finds an ad ready.
             Admob.InterstitialStart(InterstitialUnitId);
         }
     }
@@ -306,10 +308,8 @@ public class NewAdmob : MonoBehaviour
     public void ChangeInterstitialId(string NewUnitId)
     {
 
-        // The current ad is destroyed, loaded or still loading, and InterstitialStart then replaces
-        // the reference.
-        if (Interstitial != null)
-            Interstitial.Destroy();
+        // InterstitialStart destroys the current ad, loaded or still loading, and replaces the
+        // reference.
         Admob.InterstitialStart(NewUnitId);
     }
 
@@ -354,9 +354,8 @@ public class NewAdmob : MonoBehaviour
             else
             {
                 // Not loaded yet, so a load starts now. HandleInterstitialLoaded then shows the ad
-                // if the active scene is mainMenu or gameOver. The ad still loading is destroyed first.
+                // if the active scene is mainMenu or gameOver.
                 InterstitialAuto = true;
-                Interstitial.Destroy();
                 Admob.InterstitialStart(InterstitialUnitId);
             }
         }
@@ -383,7 +382,6 @@ public class NewAdmob : MonoBehaviour
             else
             {
                 InterstitialAuto = true;
-                Interstitial.Destroy();
                 Admob.InterstitialStart(InterstitialUnitId);
             }
         }
