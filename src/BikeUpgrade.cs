@@ -55,8 +55,6 @@ public class BikeUpgrade : MonoBehaviour
     public static BikeUpgrade instance;
     #endregion
 
-    #region New Code 
-
     private void Awake()
     {
         // Set on every Awake, so the most recently woken instance is the one other code reaches.
@@ -228,11 +226,11 @@ public class BikeUpgrade : MonoBehaviour
         FillTheBars(nitroFiller, BikeDetailsManager.instance.loadedData.bikes[value - 1].baseNitroValue);
 
         // Writes the level as "n/3" into the Text two parents above the filler.
-        powerFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].powerUpgradedCount.ToString() + "/3"; ;
+        powerFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].powerUpgradedCount.ToString() + "/3";
 
-        handlingFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].handlingUpgradedCount.ToString() + "/3"; ;
+        handlingFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].handlingUpgradedCount.ToString() + "/3";
 
-        nitroFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].nitroUpgradedCount.ToString() + "/3"; ;
+        nitroFiller.transform.parent.parent.GetChild(1).GetComponent<Text>().text = BikeDetailsManager.instance.loadedData.bikes[value - 1].nitroUpgradedCount.ToString() + "/3";
 
 
     }
@@ -387,7 +385,5 @@ public class BikeUpgrade : MonoBehaviour
         }
 
     }
-
-    #endregion
 
 }
