@@ -441,12 +441,12 @@ public class GM : MonoBehaviour
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId,FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId,FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount,FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
-			new Firebase.Analytics.Parameter("Game_Score",(long)gameScore),
-			new Firebase.Analytics.Parameter("Current_Game_Coins",(long)currentGems),
-			new Firebase.Analytics.Parameter("Total_Coins",(long)totalCoins),
-			new Firebase.Analytics.Parameter("High_Score",(long)scoreLastSavedValue),
-			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,(long)FirebaseEventDecider.noOfTimesPlayedInSessionValue),
-			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",(double)timeFlow),
+			new Firebase.Analytics.Parameter("Game_Score",gameScore),
+			new Firebase.Analytics.Parameter("Current_Game_Coins",currentGems),
+			new Firebase.Analytics.Parameter("Total_Coins",totalCoins),
+			new Firebase.Analytics.Parameter("High_Score",scoreLastSavedValue),
+			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,FirebaseEventDecider.noOfTimesPlayedInSessionValue),
+			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",timeFlow),
 		};
 		Firebase.Analytics.FirebaseAnalytics.LogEvent (FirebaseEventDecider.firebaseEventDeciderInstance.gameOver, parameters);
 		GM.instance.IsAnyOneOfTheAchivementsUnlocked = false;
@@ -484,7 +484,7 @@ public class GM : MonoBehaviour
 		tempSound.AddComponent<AudioSource> ();
 		tempSound.GetComponent<AudioSource> ().clip = gemsSound;
 		tempSound.GetComponent<AudioSource> ().loop = false;
-		GameObject explosion = Instantiate (fireworks, pos, Quaternion.identity) as GameObject;
+		GameObject explosion = Instantiate (fireworks, pos, Quaternion.identity);
 		Destroy (explosion, 1f);
 		pich += 0.1f;
 		if (pichDelay >= 5) {
@@ -623,12 +623,12 @@ public class GM : MonoBehaviour
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId,FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId,FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount,FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
-			new Firebase.Analytics.Parameter("Game_Score",(long)score),
-			new Firebase.Analytics.Parameter("Current_Game_Coins",(long)currentGems),
-			new Firebase.Analytics.Parameter("Total_Coins",(long)totalCoins),
-			new Firebase.Analytics.Parameter("High_Score",(long)scoreLastSavedValue),
-			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,(long)FirebaseEventDecider.noOfTimesPlayedInSessionValue),
-			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",(double)restartTime),
+			new Firebase.Analytics.Parameter("Game_Score",score),
+			new Firebase.Analytics.Parameter("Current_Game_Coins",currentGems),
+			new Firebase.Analytics.Parameter("Total_Coins",totalCoins),
+			new Firebase.Analytics.Parameter("High_Score",scoreLastSavedValue),
+			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,FirebaseEventDecider.noOfTimesPlayedInSessionValue),
+			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",restartTime),
 		};
 		Firebase.Analytics.FirebaseAnalytics.LogEvent (FirebaseEventDecider.firebaseEventDeciderInstance.restartButtonClicked, parameters1);
 		//
@@ -680,12 +680,12 @@ public class GM : MonoBehaviour
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId,FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId,FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount,FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
-			new Firebase.Analytics.Parameter("Game_Score",(long)gameScore),
-			new Firebase.Analytics.Parameter("Current_Game_Coins",(long)currentGems),
-			new Firebase.Analytics.Parameter("Total_Coins",(long)totalCoins),
-			new Firebase.Analytics.Parameter("High_Score",(long)scoreLastSavedValue),
-			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,(long)FirebaseEventDecider.noOfTimesPlayedInSessionValue),
-			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",(double)mainmenuTime),
+			new Firebase.Analytics.Parameter("Game_Score",gameScore),
+			new Firebase.Analytics.Parameter("Current_Game_Coins",currentGems),
+			new Firebase.Analytics.Parameter("Total_Coins",totalCoins),
+			new Firebase.Analytics.Parameter("High_Score",scoreLastSavedValue),
+			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,FirebaseEventDecider.noOfTimesPlayedInSessionValue),
+			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",mainmenuTime),
 		};
 		Firebase.Analytics.FirebaseAnalytics.LogEvent (FirebaseEventDecider.firebaseEventDeciderInstance.mainmenuButtonClicked, parameters);
 		//

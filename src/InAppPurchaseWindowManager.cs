@@ -103,7 +103,7 @@ public class InAppPurchaseWindowManager : MonoBehaviour {
 		Parameter[] scene_parameters = {
             new Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId, FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
             new Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId, FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
-            new Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount, (long) FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue)
+            new Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount, FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue)
 		};
 		FirebaseAnalytics.LogEvent(FirebaseEventDecider.firebaseEventDeciderInstance.storeCloseButtonClicked, scene_parameters);
 
@@ -116,7 +116,7 @@ public class InAppPurchaseWindowManager : MonoBehaviour {
 		
 		int finalCoin = PlayerPrefs.GetInt("gems");
 
-		finalCoin = finalCoin + (int) sum;
+		finalCoin = finalCoin + sum;
 		
 		PlayerPrefs.SetInt("gems" , finalCoin);
 

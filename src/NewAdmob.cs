@@ -276,7 +276,7 @@ public class NewAdmob : MonoBehaviour
 
           new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId, FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
           new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId, FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
-          new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount, (long)FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
+          new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount, FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
 
       };
             Firebase.Analytics.FirebaseAnalytics.LogEvent(FirebaseEventDecider.firebaseEventDeciderInstance.videoWatchedSuccessfully, _Parameters);

@@ -79,7 +79,7 @@ public class Traffic : MonoBehaviour {
 			Destroy (col.gameObject);
 			AudioSource.PlayClipAtPoint (blastSound, transform.position);
 
-			GameObject blastEff = Instantiate (blastEffect, transform.position, Quaternion.identity)as GameObject;
+			GameObject blastEff = Instantiate (blastEffect, transform.position, Quaternion.identity);
 			Destroy (blastEff, 1.5f);
 			Destroy (gameObject);
 		}

@@ -70,7 +70,7 @@ public class levelGeneratorTimerMode : MonoBehaviour
         totalDistanceToBeTravelled = ((int)distance * 2) *  numberOfLaps;
         eachLapDistance = ((int)distance * 2);
 
-        timeAlloted = (float)GM.instance.GetComponent<TimeModeManager>().defaultTime;
+        timeAlloted = GM.instance.GetComponent<TimeModeManager>().defaultTime;
         GM.instance.coinSpwaner.SetActive(false);
         snow = gameObject.GetComponent<levelGenerator>().snow;
         rain = gameObject.GetComponent<levelGenerator>().rain;
@@ -369,7 +369,7 @@ public class levelGeneratorTimerMode : MonoBehaviour
     {
         spawner.instance.ReduceBaseValueForCarLaneChange();
 
-        float temp = (float)(Math.Round((double)GM.instance.GetComponent<TimeModeManager>().defaultTime, 2));
+        float temp = (float)(Math.Round(GM.instance.GetComponent<TimeModeManager>().defaultTime, 2));
         respectiveFinishTimes[numberOfLapsFinished] = (float)Math.Round((timeAlloted - temp), 2);
 
         GM.instance.GetComponent<TimeModeManager>().EnableCompletedFlag(numberOfLapsFinished + 1);

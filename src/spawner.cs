@@ -97,7 +97,7 @@ public class spawner : MonoBehaviour {
             if (!GM.pause && !GM.dead && !GM.countDown)
             {
                 int randomPosition = UnityEngine.Random.Range(0, xPositions.Length);
-                GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[randomPosition], yPosition, zPositionObject.position.z + distanceFromPlayer), Quaternion.identity));
+                GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[randomPosition], yPosition, zPositionObject.position.z + distanceFromPlayer), Quaternion.identity);
                 obstacle.transform.parent = parentTransform;
                 obstacle.name = (++countForCars).ToString();
                 // The lane follows the sign of the chosen x: positive is Right, negative is Left,
@@ -129,7 +129,7 @@ public class spawner : MonoBehaviour {
                 // and without a lane or name.
                 if (Application.loadedLevel == 0)
                 {
-                    GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[UnityEngine.Random.Range(0, xPositions.Length)], yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                    GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[UnityEngine.Random.Range(0, xPositions.Length)], yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                     obstacle.transform.parent = parentTransform;
                 }
 
@@ -139,14 +139,14 @@ public class spawner : MonoBehaviour {
         {
             if (!GM.pause && !GM.dead && !GM.countDown)
             {
-                GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                 obstacle.transform.parent = parentTransform;
             }
             else
             {
                 if (Application.loadedLevel == 0)
                 {
-                    GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                    GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                     obstacle.transform.parent = parentTransform;
                 }
 

@@ -64,7 +64,7 @@ public class spawnerCoins : MonoBehaviour {
             if (!GM.pause && !GM.dead && !GM.countDown && !LocalAchievements.instance.localAchievementsTasks.transform.parent.gameObject.activeSelf)
             {
                 int randomPosition = UnityEngine.Random.Range(0, xPositions.Length);
-                GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[randomPosition], yPosition, zPositionObject.position.z + distanceFromPlayer), Quaternion.identity));
+                GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[randomPosition], yPosition, zPositionObject.position.z + distanceFromPlayer), Quaternion.identity);
                 obstacle.transform.parent = parentTransform;
                 // Lanes follow the sign of x, as they do for traffic, so coin prefabs need a
                 // Traffic component.
@@ -86,7 +86,7 @@ public class spawnerCoins : MonoBehaviour {
                 if (Application.loadedLevel == 0)
                 {
                     // Scene 0 ignores the GM flags and always spawns 55 units ahead.
-                    GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[UnityEngine.Random.Range(0, xPositions.Length)], yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                    GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(xPositions[UnityEngine.Random.Range(0, xPositions.Length)], yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                     obstacle.transform.parent = parentTransform;
                 }
 
@@ -97,14 +97,14 @@ public class spawnerCoins : MonoBehaviour {
             if (!GM.pause && !GM.dead && !GM.countDown && !LocalAchievements.instance.localAchievementsTasks.transform.parent.gameObject.activeSelf)
             {
                 // Free placement picks a float x between xMinusPosition and xPlusPosition.
-                GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                 obstacle.transform.parent = parentTransform;
             }
             else
             {
                 if (Application.loadedLevel == 0)
                 {
-                    GameObject obstacle = ((GameObject)Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity));
+                    GameObject obstacle = Instantiate(objects[UnityEngine.Random.Range(0, objects.Length)], new Vector3(UnityEngine.Random.Range(xMinusPosition, xPlusPosition), yPosition, zPositionObject.position.z + 55), Quaternion.identity);
                     obstacle.transform.parent = parentTransform;
                 }
 
