@@ -190,7 +190,6 @@ public class AchievementsHolder : MonoBehaviour {
                 if (achievements.Length > 0)
                 {
                     Debug.Log("Got " + achievements.Length + " achievement instances");
-                    string myAchievements = "My achievements:\n";
                     foreach (IAchievement achievement in achievements)
                     {
                         Debug.Log(achievement.id + "  " + achievement.completed);

@@ -160,7 +160,6 @@ public class AchievementsHolder_iOS : MonoBehaviour
                 if (achievements.Length > 0)
                 {
                     Debug.Log ("Got " + achievements.Length + " achievement instances");
-                    string myAchievements = "My achievements:\n";
                     foreach (IAchievement achievement in achievements) {
                         Debug.Log(achievement.id + "  " + achievement.completed);
                         AssignAchievementStatus(achievement.id, achievement.completed);

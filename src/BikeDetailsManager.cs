@@ -73,23 +73,19 @@ public class BikeDetailsManager : MonoBehaviour
 
     public void StoreDefaultBikeDetails()
     {
-        string JsonDataOne = jsonfile.ToString();
-        File.WriteAllText(filepath,JsonDataOne);
+        File.WriteAllText(filepath,jsonfile.ToString());
     }
 
     private void FetchData()
     {
-        string jsonDataTwo = File.ReadAllText(filepath);
-        loadedData = JsonUtility.FromJson<BikeDetails>(jsonDataTwo);
+        loadedData = JsonUtility.FromJson<BikeDetails>(File.ReadAllText(filepath));
         
     }
 
     private void OverRideTheJson()
     {
-        string jsonDataOne = jsonfile.ToString();
-        JsonUtility.FromJsonOverwrite(jsonDataOne,loadedData);
-        string jsonDataTwo = JsonUtility.ToJson(loadedData);
-        File.WriteAllText(filepath,jsonDataTwo);
+        JsonUtility.FromJsonOverwrite(jsonfile.ToString(),loadedData);
+        File.WriteAllText(filepath,JsonUtility.ToJson(loadedData));
     }
 
     public string FilePath{ get{ return filepath; } }

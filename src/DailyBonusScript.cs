@@ -273,9 +273,7 @@ public class DailyBonusScript : MonoBehaviour
 
             System.DateTime today = DateTime.Today;
 
-            System.DateTime tomo = today.AddDays(1);
-
-            endDate = tomo;
+            endDate = today.AddDays(1);
             startDate = today;
             PlayerPrefs.SetString("DateInitialized_Start", startDate.ToString());
             PlayerPrefs.SetString("DateInitialized_End", endDate.ToString());

@@ -261,7 +261,6 @@ public class FirebaseEventDecider : MonoBehaviour {
         string random;
         string randomGo;
         string temp;
-        string temp3;
         int abc;
         int def;
         int ghj;
@@ -282,8 +281,7 @@ public class FirebaseEventDecider : MonoBehaviour {
         seconds = System.DateTime.Now.TimeOfDay.Seconds.ToString();
         milliseconds = UnityEngine.Random.Range(1, 100).ToString();
         random = UnityEngine.Random.Range(500, 600).ToString();
-        temp3 = hours + minutes + randomGo + milliseconds + seconds + random + temp;
-        return temp3;
+        return hours + minutes + randomGo + milliseconds + seconds + random + temp;
     }
 
     /// <summary>
@@ -296,14 +294,12 @@ public class FirebaseEventDecider : MonoBehaviour {
         string hours;
         string milliseconds;
         string random;
-        string temp;
 
 
         milliseconds = UnityEngine.Random.Range(1, 100).ToString();
         random = UnityEngine.Random.Range(500, 600).ToString();
         hours = System.DateTime.Now.TimeOfDay.Hours.ToString();
-        temp = milliseconds + hours + random;
-        return temp;
+        return milliseconds + hours + random;
     }
 	
 

@@ -282,9 +282,7 @@ public class GM : MonoBehaviour
 
 	public void Accident ()
 	{
-		float timeFlow = 0;
-
-		timeFlow = (float)System.Math.Round (System.TimeSpan.FromMilliseconds (instanceOfStopWatch.ElapsedMilliseconds).TotalMinutes, 2);
+		float timeFlow = (float)System.Math.Round (System.TimeSpan.FromMilliseconds (instanceOfStopWatch.ElapsedMilliseconds).TotalMinutes, 2);
 		TimeSpentByThePlayerInTheGame (timeFlow);
 
 		PowerUpSpwaner.instance.powerupContainer.SetActive (false);
@@ -415,9 +413,7 @@ public class GM : MonoBehaviour
 	public void LoadGameOveScene ()
 	{
 		UnityEngine.Debug.Log ("LoadGameOveScene");
-		float timeFlow = 0;
-
-		timeFlow = (float)System.Math.Round (System.TimeSpan.FromMilliseconds (instanceOfStopWatch.ElapsedMilliseconds).TotalMinutes, 2);
+		float timeFlow = (float)System.Math.Round (System.TimeSpan.FromMilliseconds (instanceOfStopWatch.ElapsedMilliseconds).TotalMinutes, 2);
 		TimeSpentByThePlayerInTheGame (timeFlow);
 		PlayerPrefs.SetFloat ("TimeSpent", timeFlow);
 

@@ -107,9 +107,8 @@ public class GameLeaderboard : MonoBehaviour
         // the endless-mode board whatever the caller intends.
         if (Social.localUser.authenticated)
         {
-            string leaderboardID = null;
             // This is currently hardcoding the adding of scores to Endless Mode
-            leaderboardID = "YOUR_LEADERBOARD_ID";
+            string leaderboardID = "YOUR_LEADERBOARD_ID";
 
             // ReportScore runs asynchronously. The callback only logs the outcome, so a failed
             // report is not retried.

@@ -114,9 +114,7 @@ public class InAppPurchaseWindowManager : MonoBehaviour {
 	{
 		int initialCoin = PlayerPrefs.GetInt("gems");
 		
-		int finalCoin = PlayerPrefs.GetInt("gems");
-
-		finalCoin = finalCoin + sum;
+		int finalCoin = initialCoin + sum;
 		
 		PlayerPrefs.SetInt("gems" , finalCoin);
 

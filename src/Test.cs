@@ -10,9 +10,7 @@ public class Test : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-        Keyframe[] abc = animatonCurve.keys;
-
-        Debug.Log(abc);
+        Debug.Log(animatonCurve.keys);
 
 	}
 

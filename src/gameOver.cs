@@ -287,20 +287,15 @@ public class gameOver : MonoBehaviour
 
     void ShareTheImage()
     {
-        string filePath = null;
-
-        filePath = Path.Combine(Application.persistentDataPath, "Screenshot.png");
+        string filePath = Path.Combine(Application.persistentDataPath, "Screenshot.png");
         Debug.Log("filepath " + filePath);
         if (filePath != null)
         {
-            string gameLink = "";
-            gameLink = androidLink;
-
             //show the Androind Native sharing popup:
             NativeShare.Share(filePath,
                 String.Format("Share With"),
                 LocalizationManager.instance.GetLocalizedValue("taptosharetitle"),
-                LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart1") + hScore + LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart2") + gameLink, true, "nativeshare.test");
+                LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart1") + hScore + LocalizationManager.instance.GetLocalizedValue("taptosharemessagepart2") + androidLink, true, "nativeshare.test");
         }
         else
         {

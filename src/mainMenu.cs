@@ -103,9 +103,7 @@ public class mainMenu : MonoBehaviour {
     {
         if (!PlayerPrefs.HasKey("SaveTitleImage"))
         {
-            string filepath = string.Empty;
-
-            filepath = Path.Combine(Application.persistentDataPath, "Screenshot.png");
+            string filepath = Path.Combine(Application.persistentDataPath, "Screenshot.png");
 
             Debug.Log("filepath " + filepath);
 
@@ -337,13 +335,10 @@ public class mainMenu : MonoBehaviour {
 
     public void AddDailyBonusToFinalCoins(int sum)
     {
-        int tempAdd = PlayerPrefs.GetInt("gems");
-        int tempFrom = tempAdd;
-        tempAdd += sum;
+        int tempFrom = PlayerPrefs.GetInt("gems");
+        int tempTo = tempFrom + sum;
 
-        int tempTo = tempAdd;
-
-        PlayerPrefs.SetInt("gems", tempAdd);
+        PlayerPrefs.SetInt("gems", tempTo);
 
         iTween.ValueTo(gameObject, iTween.Hash("from", tempFrom, "to", tempTo, "time", 1f, "oncomplete", "OnCompleteAnimation", "onupdatetarget", gameObject, "OnCompleteTarget", gameObject, "onupdate", "UpdateScore", "easetype", iTween.EaseType.linear));
     }

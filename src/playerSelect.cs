@@ -313,12 +313,9 @@ public class playerSelect : MonoBehaviour
 
     public void AddDailyBonusToFinalCoins(int sum)
     {
-        var initialCoinValue = PlayerPrefs.GetInt("gems");
-        var init = initialCoinValue;
-
-        initialCoinValue = initialCoinValue + sum;
-        var final = initialCoinValue;
-        PlayerPrefs.SetInt("gems", initialCoinValue);
+        var init = PlayerPrefs.GetInt("gems");
+        var final = init + sum;
+        PlayerPrefs.SetInt("gems", final);
         iTween.ValueTo(gameObject, iTween.Hash("from", init, "to", final, "time", 1f, "oncomplete",
             "OnCompleteAnimation", "onupdatetarget", gameObject, "OnCompleteTarget", gameObject, "onupdate",
             "UpdateScore", "easetype", iTween.EaseType.linear));

@@ -91,7 +91,7 @@ public class spawner : MonoBehaviour {
         yield return new WaitForSeconds(waitTime);
         // Every tick is counted, even paused or dead ones, so a lane change can fall due while
         // spawning is blocked and then fire on the next car.
-        generatedObstaclesCount = ++generatedObstaclesCount;
+        ++generatedObstaclesCount;
         if (isInLine)
         {
             if (!GM.pause && !GM.dead && !GM.countDown)

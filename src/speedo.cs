@@ -17,8 +17,6 @@ public class speedo : MonoBehaviour
 		float wh = Screen.height;
 		dialSize=new Vector2(ww/4.3f, wh/2.9f);
 		dialPos = new Vector2((ww/1.4f), wh/1.68f);
-        Vector2 piv = new Vector2(dialPos.x + dialSize.x / 2, dialPos.y + dialSize.y / 2);
-		Matrix4x4 restoreMatrix = GUI.matrix;
 		float nSpeed = speed / topSpeed;
    
 		// Lerp clamps speed over topSpeed to the range 0 to 1. Example: 100 of 200 with angles 0

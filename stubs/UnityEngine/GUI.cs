@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         public static Color color = Color.white;
         public static int depth;
-        public static Matrix4x4 matrix = Matrix4x4.identity;
         static int counter, click;
         static string typed;
         static List<string> drawing = new List<string>();

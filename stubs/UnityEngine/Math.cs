@@ -1,6 +1,6 @@
 /*
- * Stand-in for the engine's math types (Vector2, Vector3, Quaternion, Color, Rect, Matrix4x4,
- * Mathf, Random, AnimationCurve): plain value types with the members the game calls.
+ * Stand-in for the engine's math types (Vector2, Vector3, Quaternion, Color, Rect, Mathf,
+ * Random, AnimationCurve): plain value types with the members the game calls.
  */
 using System;
 
@@ -140,12 +140,6 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-    }
-
-    public struct Matrix4x4
-    {
-        public float m00, m11, m22, m33;
-        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
     }
 
     public static class Mathf
