@@ -257,31 +257,31 @@ public class FirebaseEventDecider : MonoBehaviour {
         string hours;
         string minutes;
         string seconds;
-        string milliseconds;
-        string random;
-        string randomGo;
-        string temp;
-        int abc;
-        int def;
-        int ghj;
-        int jkl;
+        string smallRandom;
+        string largeRandom;
+        string firstSlice;
+        string secondSlice;
+        int firstSliceLength;
+        int secondSliceLength;
+        int firstSliceStart;
+        int secondSliceStart;
         string stringToUse = "acegikmoqsuwybdfhjlnprtvxz";
 
-        abc = UnityEngine.Random.Range(2, 5);
-        ghj = UnityEngine.Random.Range(1, 18);
+        firstSliceLength = UnityEngine.Random.Range(2, 5);
+        firstSliceStart = UnityEngine.Random.Range(1, 18);
 
-        randomGo = stringToUse.Substring(ghj, abc);
+        firstSlice = stringToUse.Substring(firstSliceStart, firstSliceLength);
 
-        def = UnityEngine.Random.Range(2, 5);
-        jkl = UnityEngine.Random.Range(1, 18);
+        secondSliceLength = UnityEngine.Random.Range(2, 5);
+        secondSliceStart = UnityEngine.Random.Range(1, 18);
 
-        temp = stringToUse.Substring(jkl, def);
+        secondSlice = stringToUse.Substring(secondSliceStart, secondSliceLength);
         hours = System.DateTime.Now.TimeOfDay.Hours.ToString();
         minutes = System.DateTime.Now.TimeOfDay.Minutes.ToString();
         seconds = System.DateTime.Now.TimeOfDay.Seconds.ToString();
-        milliseconds = UnityEngine.Random.Range(1, 100).ToString();
-        random = UnityEngine.Random.Range(500, 600).ToString();
-        return hours + minutes + randomGo + milliseconds + seconds + random + temp;
+        smallRandom = UnityEngine.Random.Range(1, 100).ToString();
+        largeRandom = UnityEngine.Random.Range(500, 600).ToString();
+        return hours + minutes + firstSlice + smallRandom + seconds + largeRandom + secondSlice;
     }
 
     /// <summary>
@@ -292,14 +292,14 @@ public class FirebaseEventDecider : MonoBehaviour {
     {
 
         string hours;
-        string milliseconds;
-        string random;
+        string smallRandom;
+        string largeRandom;
 
 
-        milliseconds = UnityEngine.Random.Range(1, 100).ToString();
-        random = UnityEngine.Random.Range(500, 600).ToString();
+        smallRandom = UnityEngine.Random.Range(1, 100).ToString();
+        largeRandom = UnityEngine.Random.Range(500, 600).ToString();
         hours = System.DateTime.Now.TimeOfDay.Hours.ToString();
-        return milliseconds + hours + random;
+        return smallRandom + hours + largeRandom;
     }
 	
 

@@ -251,10 +251,10 @@ public class LocalAchievements : MonoBehaviour {
 		}
 		// Returns only the first five shuffled ids, so the input must hold at least five. For
 		// example, thirteen ids shuffled give five distinct tasks.
-		int[] temp = new int[5];
+		int[] firstFive = new int[5];
 		for(int i = 0; i < 5; i++){
-			temp [i] = data [i];
+			firstFive [i] = data [i];
 		}
-		return temp;
+		return firstFive;
 	}
 }

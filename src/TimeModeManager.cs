@@ -355,12 +355,12 @@ public class TimeModeManager : MonoBehaviour {
 	public void CreateFlagsForMiniMap(){
 		GameObject newFlags = null;
 		GameObject newFlagsTypes = null;
-		float temp = Player.instance.GetComponent<levelGeneratorTimerMode> ().Default_yValue;
+		float defaultYValue = Player.instance.GetComponent<levelGeneratorTimerMode> ().Default_yValue;
 		if (numberOfLaps != 1) {
-			float value = (Mathf.Abs (temp) * 2) / numberOfLaps;
+			float flagSpacing = (Mathf.Abs (defaultYValue) * 2) / numberOfLaps;
 			for (int i = numberOfLaps; i > 0; i--) {
 				newFlags = Instantiate (flagOfMiniMap, flagOfMiniMap.transform.parent, false);
-				newFlags.transform.localPosition = new Vector3 (-12.6f,temp + i * value,0);
+				newFlags.transform.localPosition = new Vector3 (-12.6f,defaultYValue + i * flagSpacing,0);
 				newFlags.SetActive (true);
 				newFlags.name = i.ToString ();
 
@@ -370,7 +370,7 @@ public class TimeModeManager : MonoBehaviour {
 			}
 		} else {
 			newFlags = Instantiate (flagOfMiniMap, flagOfMiniMap.transform.parent, false);
-			newFlags.transform.localPosition = new Vector3 (-12.6f,Mathf.Abs(temp),0);
+			newFlags.transform.localPosition = new Vector3 (-12.6f,Mathf.Abs(defaultYValue),0);
 			newFlags.SetActive (true);
 			newFlags.name = numberOfLaps.ToString ();
 

@@ -8,13 +8,13 @@ public class Traffic : MonoBehaviour {
 		Right
 	}
 
-	private Vector3 myPos;
+	private Vector3 velocity;
 	private float speed = -3f;
 	public AudioClip blastSound;
 	int directionRotated;
 	public GameObject blastEffect;
 	public bool isCrashOccured;
-	private string _value;
+	private string laneChangeEndState;
 	bool isLaneChangable;
 	float distance;
 	public CarsLane lane;
@@ -31,7 +31,7 @@ public class Traffic : MonoBehaviour {
 
 		}
 	
-		myPos.z = speed;
+		velocity.z = speed;
 	}
 
 	void Update(){
@@ -58,14 +58,14 @@ public class Traffic : MonoBehaviour {
 		{
 			if (!GM.countDown)
 			{
-				transform.Translate(myPos * Time.deltaTime);
+				transform.Translate(velocity * Time.deltaTime);
 			}
 		}
 		else
 		{
 			if (Application.loadedLevel == 0)
 			{
-				transform.Translate(myPos * Time.deltaTime);
+				transform.Translate(velocity * Time.deltaTime);
 			}
 		}
 	}
@@ -130,7 +130,7 @@ public class Traffic : MonoBehaviour {
 		default:break;
 		}
 		if (from == "right") {
-			_value = "LeftSide_End";
+			laneChangeEndState = "LeftSide_End";
 			GetComponent<Animator> ().Play ("LeftSide_Start");
 			if (to == "center") {
 				time = 0.5f;
@@ -138,7 +138,7 @@ public class Traffic : MonoBehaviour {
 				time = 0.9f;
 			}
 		}else if(from == "left"){
-			_value = "RightSide_End";
+			laneChangeEndState = "RightSide_End";
 			GetComponent<Animator> ().Play ("RightSide_Start");
 			if (to == "center") {
 				time = 0.5f;
@@ -147,10 +147,10 @@ public class Traffic : MonoBehaviour {
 			}
 		} else {
 			if (to == "left") {
-				_value = "LeftSide_End";
+				laneChangeEndState = "LeftSide_End";
 				GetComponent<Animator> ().Play ("LeftSide_Start");
 			} else {
-				_value = "RightSide_End";
+				laneChangeEndState = "RightSide_End";
 				GetComponent<Animator> ().Play ("RightSide_Start");
 			}
 			time = 0.5f;
@@ -163,7 +163,7 @@ public class Traffic : MonoBehaviour {
 	}
 
 	void Completed(){
-		GetComponent<Animator> ().Play (_value);
+		GetComponent<Animator> ().Play (laneChangeEndState);
 	}
 	public void InvokeLineChange(float speed){
 		isLaneChangable = true;

@@ -24,7 +24,7 @@ public class UIHandler : MonoBehaviour {
   /// Static, so it is shared by all instances and scenes; only the first successful initialization
   /// in a process enables collection.
   /// </summary>
-  static bool oneTimeExecuteSessionIdAndSessionCount = false;
+  static bool isAnalyticsCollectionEnabled = false;
 
   // Use this for initialization
   void Awake()
@@ -57,10 +57,10 @@ public class UIHandler : MonoBehaviour {
 
   void InitializeFirebase()
   {
-      if (!oneTimeExecuteSessionIdAndSessionCount)
+      if (!isAnalyticsCollectionEnabled)
       {
 
-          oneTimeExecuteSessionIdAndSessionCount = true;
+          isAnalyticsCollectionEnabled = true;
           
           Debug.Log("Enabling data collection.");
           FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);

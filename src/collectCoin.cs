@@ -14,7 +14,7 @@ public class collectCoin : MonoBehaviour
         gm = GameObject.Find("GameManager");
     }
 
-    bool far = false;
+    bool isCollected = false;
     Vector3 destroyPosition;
     bool destroy;
 
@@ -46,7 +46,7 @@ public class collectCoin : MonoBehaviour
 
         if (gameObject.name == "nitro model" && !GM.dead)
         {
-            if (distance < 0.3f && !far)
+            if (distance < 0.3f && !isCollected)
             {
                 #region Collected any two powerups achievement
 
@@ -65,7 +65,7 @@ public class collectCoin : MonoBehaviour
                 #endregion
 
                 PowerUpSpwaner.instance.canGenerate = true;
-                far = true;
+                isCollected = true;
                 gm.GetComponent<GM>().ReceiveNitro(transform.position);
                 destroyPosition = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z + 3);
                 destroy = true;
@@ -74,7 +74,7 @@ public class collectCoin : MonoBehaviour
         }
         else if (gameObject.name == "2X Model(Clone)" && !GM.dead)
         {
-            if (distance < 0.3f && !far)
+            if (distance < 0.3f && !isCollected)
             {
                 #region Collected any two powerups achievement
 
@@ -115,13 +115,13 @@ public class collectCoin : MonoBehaviour
                 PowerUpSpwaner.instance.PowerUpCollected("2X");
                 GM.instance.PlaySoundForPowerUpCollections();
                 Debug.Log("2X Model");
-                far = true;
+                isCollected = true;
                 Destroy(gameObject, 3f);
             }
         }
         else if (gameObject.name == "Clock Model(Clone)" && !GM.dead)
         {
-            if (distance < 0.3f && !far)
+            if (distance < 0.3f && !isCollected)
             {
                 #region Collected any two powerups achievement
 
@@ -161,13 +161,13 @@ public class collectCoin : MonoBehaviour
                 PowerUpSpwaner.instance.PowerUpCollected("Clock");
                 GM.instance.PlaySoundForPowerUpCollections();
                 Debug.Log("Clock Model");
-                far = true;
+                isCollected = true;
                 Destroy(gameObject, 3f);
             }
         }
         else if (gameObject.name == "Magnet Model(Clone)" && !GM.dead)
         {
-            if (distance < 0.3f && !far)
+            if (distance < 0.3f && !isCollected)
             {
                 #region Collected any two powerups achievement
 
@@ -207,13 +207,13 @@ public class collectCoin : MonoBehaviour
                 PowerUpSpwaner.instance.PowerUpCollected("Magnet");
                 GM.instance.PlaySoundForPowerUpCollections();
                 Debug.Log("Magnet Model");
-                far = true;
+                isCollected = true;
                 Destroy(gameObject, 3f);
             }
         }
         else if (gameObject.name == "Star Model(Clone)" && !GM.dead)
         {
-            if (distance < 0.3f && !far)
+            if (distance < 0.3f && !isCollected)
             {
 
                 #region Collected any two powerups achievement
@@ -254,15 +254,15 @@ public class collectCoin : MonoBehaviour
                 PowerUpSpwaner.instance.PowerUpCollected("Star");
                 GM.instance.PlaySoundForPowerUpCollections();
                 Debug.Log("Star Model");
-                far = true;
+                isCollected = true;
                 Destroy(gameObject, 3f);
             }
         }
         else if (gameObject.name == "gray diamond" && !GM.dead)
         {
-            if (distance < PowerUpSpwaner.instance.coinCollectionDistanceRange && !far)
+            if (distance < PowerUpSpwaner.instance.coinCollectionDistanceRange && !isCollected)
             {
-                far = true;
+                isCollected = true;
                 gm.GetComponent<GM>().sendGem(transform.position);
                 if(PowerUpSpwaner.instance.coinCollectionDistanceRange == 0.3f)
                 {

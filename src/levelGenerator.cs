@@ -195,12 +195,12 @@ public class levelGenerator : MonoBehaviour
         {
             if (copCarStatus)
             {
-                if(distanceCovered >= distanceValuesForCarGeneration[distanceValuesForCarGeneration.Count - value])
+                if(distanceCovered >= distanceValuesForCarGeneration[distanceValuesForCarGeneration.Count - copCarAppearancesLeft])
                 {
-                    if (value != 0)
+                    if (copCarAppearancesLeft != 0)
                     {
-                        value--;
-                        if (value == 0)
+                        copCarAppearancesLeft--;
+                        if (copCarAppearancesLeft == 0)
                         {
                             isCycleLimitReached = true;
                         }
@@ -217,7 +217,7 @@ public class levelGenerator : MonoBehaviour
         set { this.isCopCarGenerationCalled = value; }
     }
 
-    int value;
+    int copCarAppearancesLeft;
 
     public void CopCarGeneration()
     {
@@ -248,7 +248,7 @@ public class levelGenerator : MonoBehaviour
             distanceValuesForCarGeneration.Add((distance * 5 / i) - reduceValue);
             Debug.Log("Distance " + ((distance * 5 / i) - reduceValue));
         }
-        value = distanceValuesForCarGeneration.Count;
+        copCarAppearancesLeft = distanceValuesForCarGeneration.Count;
         if (isCycleLimitReached)
         {
             isCycleLimitReached = false;

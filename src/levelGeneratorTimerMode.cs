@@ -58,7 +58,7 @@ public class levelGeneratorTimerMode : MonoBehaviour
     public bool copCarStatus;
     bool isLapsFinished;
     bool isLimitReached;
-    int value;
+    int copCarAppearancesLeft;
     List<float> distanceValuesForCarGeneration = new List<float>();
     void Start()
     {
@@ -216,11 +216,11 @@ public class levelGeneratorTimerMode : MonoBehaviour
             objs[randomIndex] = temp;
         }
 
-        GameObject[] temp1 = new GameObject[2];
-        temp1[0] = objs[0];
-        temp1[1] = objs[1];
+        GameObject[] firstTwoLevels = new GameObject[2];
+        firstTwoLevels[0] = objs[0];
+        firstTwoLevels[1] = objs[1];
 
-        return temp1;
+        return firstTwoLevels;
     }
 
     public void DistanceCovered(int distanceCovered)
@@ -263,12 +263,12 @@ public class levelGeneratorTimerMode : MonoBehaviour
     {
         if (!isLimitReached)
         {
-            if (distance_Value >= distanceValuesForCarGeneration[distanceValuesForCarGeneration.Count - value])
+            if (distance_Value >= distanceValuesForCarGeneration[distanceValuesForCarGeneration.Count - copCarAppearancesLeft])
             {
-                if (value != 0)
+                if (copCarAppearancesLeft != 0)
                 {
-                    value--;
-                    if (value == 0)
+                    copCarAppearancesLeft--;
+                    if (copCarAppearancesLeft == 0)
                     {
                         isLimitReached = true;
                     }
@@ -280,20 +280,20 @@ public class levelGeneratorTimerMode : MonoBehaviour
 
     public void CopCarGeneration()
     {
-        int temp = 0;
+        int raceDistance = 0;
         switch (numberOfLaps)
         {
             case 1:
-                temp = (int)(distance * 2);
+                raceDistance = (int)(distance * 2);
                 break;
             case 2:
-                temp = (int)(distance * 4);
+                raceDistance = (int)(distance * 4);
                 break;
             case 3:
-                temp = (int)(distance * 6);
+                raceDistance = (int)(distance * 6);
                 break;
             case 4:
-                temp = (int)(distance * 8);
+                raceDistance = (int)(distance * 8);
                 break;
         }
 
@@ -333,9 +333,9 @@ public class levelGeneratorTimerMode : MonoBehaviour
                 }
 
             }
-            distanceValuesForCarGeneration.Add((temp / i) - reduceValue);
+            distanceValuesForCarGeneration.Add((raceDistance / i) - reduceValue);
         }
-        value = distanceValuesForCarGeneration.Count;
+        copCarAppearancesLeft = distanceValuesForCarGeneration.Count;
     }
 
     public float[] FinishTimes
@@ -369,8 +369,8 @@ public class levelGeneratorTimerMode : MonoBehaviour
     {
         spawner.instance.ReduceBaseValueForCarLaneChange();
 
-        float temp = (float)(Math.Round(GM.instance.GetComponent<TimeModeManager>().defaultTime, 2));
-        respectiveFinishTimes[numberOfLapsFinished] = (float)Math.Round((timeAlloted - temp), 2);
+        float timeLeft = (float)(Math.Round(GM.instance.GetComponent<TimeModeManager>().defaultTime, 2));
+        respectiveFinishTimes[numberOfLapsFinished] = (float)Math.Round((timeAlloted - timeLeft), 2);
 
         GM.instance.GetComponent<TimeModeManager>().EnableCompletedFlag(numberOfLapsFinished + 1);
     }

@@ -6,7 +6,7 @@ public class oneTwoThree : MonoBehaviour {
     public static bool isGo = false;
     public GUIText guiT;
     public int time;
-    float fl;
+    float countTime;
     private bool isDisplayingPointSystem;
 
     void Start()
@@ -35,14 +35,14 @@ public class oneTwoThree : MonoBehaviour {
     	isGo = false;
     	guiT.text = "1";
     	time = 0;
-    	fl = 1;
+    	countTime = 1;
     }
 
     void Update () {
     	if (!isGo && !isDisplayingPointSystem)
         {
-        	fl += Time.deltaTime;
-        	time = Mathf.RoundToInt(fl);
+        	countTime += Time.deltaTime;
+        	time = Mathf.RoundToInt(countTime);
         	guiT.text = time.ToString ();
         	if(time > 3)
             {

@@ -14,14 +14,14 @@ public class playerSwitcher : MonoBehaviour
 	public GameObject bike1_2,bike3,bike4,bike5;
     void Start()
     {
-        int _tex = PlayerPrefs.GetInt("playerNum");
-        if (_tex == 1 || _tex == 2)
+        int playerNum = PlayerPrefs.GetInt("playerNum");
+        if (playerNum == 1 || playerNum == 2)
         {
-            if (_tex > 0)
+            if (playerNum > 0)
             {
                 // Index 2 is reached, so both texture arrays need at least three entries.
-                bikeMaterial.mainTexture = bikeTextures[_tex];
-                bodyMaterial.mainTexture = bodyTextures[_tex];
+                bikeMaterial.mainTexture = bikeTextures[playerNum];
+                bodyMaterial.mainTexture = bodyTextures[playerNum];
             }
             else
             {
@@ -30,11 +30,11 @@ public class playerSwitcher : MonoBehaviour
             }
             bike1_2.SetActive(true);
         }
-        else if (_tex == 3)
+        else if (playerNum == 3)
         {
             bike3.SetActive(true);
         }
-        else if (_tex == 4)
+        else if (playerNum == 4)
         {
             bike4.SetActive(true);
         }

@@ -6,27 +6,27 @@ using UnityEngine;
 public class setActive : MonoBehaviour
 {
 
-	float tm;
+	float elapsedTime;
 	public float time=2f;
-	bool sa=true;
+	bool deactivateWhenDue=true;
 
 	void Awake() {
-		tm=0f;
-		sa=true;
+		elapsedTime=0f;
+		deactivateWhenDue=true;
 
 	}
 
 	// Update is called once per frame
 	void Update ()
 	{
-		if (tm>=time){
-			if (sa){
+		if (elapsedTime>=time){
+			if (deactivateWhenDue){
 				gameObject.SetActive(false);
 			}
 
 		}
 		else{
-			tm+=Time.deltaTime;
+			elapsedTime+=Time.deltaTime;
 		}
 	}
 

@@ -38,7 +38,7 @@ public class ServicesTests
     [Fact]
     public void AnalyticsCollectionStartsOnceAndSampleEventsLog()
     {
-        Host.SetStatic<UIHandler>("oneTimeExecuteSessionIdAndSessionCount", false);
+        Host.SetStatic<UIHandler>("isAnalyticsCollectionEnabled", false);
         Host.Start();
         Build.Object<UIHandler>("Another");
         Assert.Single(Engine.Log, l => l == "Analytics collection enabled");
