@@ -615,7 +615,7 @@ public class GM : MonoBehaviour
 		int currentGems = PlayerPrefs.GetInt ("CurrentGems");
 		int gameScore = PlayerPrefs.GetInt ("score");
 		int totalCoins = PlayerPrefs.GetInt ("gems");
-		Firebase.Analytics.Parameter[] parameters1 = {
+		Firebase.Analytics.Parameter[] parameters = {
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.userId,FirebaseEventDecider.firebaseEventDeciderInstance.userIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionId,FirebaseEventDecider.firebaseEventDeciderInstance.sessionIdValue),
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.sessionCount,FirebaseEventDecider.firebaseEventDeciderInstance.sessionCountValue),
@@ -626,7 +626,7 @@ public class GM : MonoBehaviour
 			new Firebase.Analytics.Parameter(FirebaseEventDecider.firebaseEventDeciderInstance.noOfTimesPlayedInSession,FirebaseEventDecider.noOfTimesPlayedInSessionValue),
 			new Firebase.Analytics.Parameter("GamePlayDurationInMinutes",restartTime),
 		};
-		Firebase.Analytics.FirebaseAnalytics.LogEvent (FirebaseEventDecider.firebaseEventDeciderInstance.restartButtonClicked, parameters1);
+		Firebase.Analytics.FirebaseAnalytics.LogEvent (FirebaseEventDecider.firebaseEventDeciderInstance.restartButtonClicked, parameters);
 		//
 		Time.timeScale = 1;
 		Application.LoadLevel (Application.loadedLevel);
